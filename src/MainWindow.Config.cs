@@ -1,0 +1,1485 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Diagnostics;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace iEdge4
+{
+    public partial class MainWindow
+    {
+        private void _paint_sensor_type(object Type, object PID, ComboBox comboDriveType,ComboBox comboSensor)
+        {
+            string Strsn = PID == null ? null : PID.ToString();
+            if (Type != null && comboDriveType != null && comboDriveType.Items != null) //更新设备类型下拉框
+            {
+                // A null folder ID means the sensor ID has no entry in m_hashSensorTypeToFolderId,
+                // and that table is filled only by getSensorTypeList, so neither combo box changes
+                // until that list has loaded.
+                string folderId = getSensorFolderIdByPID(Strsn);
+                if (folderId != null)
+                {
+                    foreach (iEdge4._0.SensorType item in comboDriveType.Items)
+                    {
+                        if (item == null) continue;
+
+                        // Items are matched by ID against the folder ID looked up from the sensor
+                        // ID; the selection stops at the first match and is left unchanged if no
+                        // item matches.
+                        if (item.ID.Equals(folderId))
+                        {
+                            comboDriveType.SelectedValue = item.ID;
+                            break;
+                        }
+                    }
+
+                    //更新传感器类型下拉框
+                    try
+                    {
+                        if (comboSensor != null && comboSensor.Items != null)
+                        {
+                            // The foreach casts every item to Sensor, so an item of another type
+                            // throws InvalidCastException; the catch below only traces it and
+                            // leaves the sensor combo box as it was.
+                            foreach (iEdge4._0.Sensor item in comboSensor.Items)
+                            {
+                                if (item == null) continue;
+
+                                // PID is compared here as the original object, not as Strsn, so
+                                // Equals succeeds only when the ID and PID have the same runtime
+                                // type and value.
+                                if (item.ID.Equals(PID))
+                                {
+                                    comboSensor.SelectedValue = item.ID;
+                                    break;
+                                }
+                            }
+                        }
+                    }
+                    catch (Exception)
+                    {
+                        Trace.WriteLine("comboSensor set value error!!!");
+                    }
+
+                }
+            }
+        }
+      
+
+        /// <summary>
+        /// Converts device-format values into the text the combo boxes show; any exception is
+        /// traced and swallowed, so one bad field leaves later fields unset.
+        /// </summary>
+        private void _dealSpecial(config.Config config)
+        { 
+            try
+            {
+                //系统设置中lora分组
+                if (config.LoRaGroup != null && config.LoRaGroup.StartsWith("0x"))
+                {
+                    // Drops the "0x" prefix, so "0x1F" is shown as "1F"; a bare zero is padded to
+                    // "00" so it matches the two-digit combo box entries.
+                    var str = config.LoRaGroup.Substring(2);
+                    if (str.Equals("0"))
+                    {
+                        str = "00";
+                    }
+                    comboLoraGroup.Text = str;
+                }
+                //系统设置中基本参数开启和关闭
+                if (config.LoRaCtrl != null && config.LoRaCtrl.Equals("0x2"))
+                {
+                    comboLoraAdr.Text = languageShow.enumOpen;
+                }
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.ToString());
+            }
+               
+        }
+
+        #region hex对象数组,字节数组转换
+
+        /// <summary>
+        /// The three LoRa fields are hex strings on input and decimal strings on output, so each
+        /// value must go through this conversion exactly once; for example "0x0A" becomes "10".
+        /// Only the first byte counts, so "0x0102" gives "1". A null field gives "0".
+        /// </summary>
+        private void _dealHexData(config.Config config)
+        {
+            config.LoRaAckLmt = Byte2Int(HexStringToByteArray(config.LoRaAckLmt)) + "";
+            config.LoRaAckDly = Byte2Int(HexStringToByteArray(config.LoRaAckDly)) + "";
+            config.LoRaNBTrans = Byte2Int(HexStringToByteArray(config.LoRaNBTrans)) + "";
+        }
+
+
+
+        /// <summary>
+        /// Spaces and every "0x" are removed, and an odd length gets a leading zero, so "0xA"
+        /// parses as one byte, 0x0A. A non-hex pair makes Convert.ToByte throw. A null input
+        /// returns null, and an empty string returns an empty array.
+        /// </summary>
+        public byte[] HexStringToByteArray(string s)
+        {
+            if (s != null)
+            {
+                s = s.Replace(" ", "");
+                s = s.Replace("0x", "");
+                if (s.Length % 2 == 1)
+                    s = "0" + s;
+                byte[] buffer = new byte[s.Length / 2];
+                for (int i = 0; i < s.Length; i += 2)
+                    buffer[i / 2] = (byte)Convert.ToByte(s.Substring(i, 2), 16);
+                return buffer;
+            }
+            return null;
+
+        }
+
+        /// <summary>
+        /// Reads only the first byte as an unsigned value from 0 to 255 and ignores the rest; a
+        /// null or empty array gives 0.
+        /// </summary>
+        private int Byte2Int(byte[] b)
+        {
+            if(b != null && b.Length > 0)
+            return  (b[0] & 0xFF);
+            return 0;
+        }
+
+
+
+        /// <summary>
+        /// The first call builds the Name-to-ID table and then calls itself once so the lookup goes
+        /// through the table. A name missing from the table gives a null value, and ToString() on
+        /// that null throws here; the reverse lookup below guards against this case.
+        /// </summary>
+        private string getReportTypeByDes(string strReportDes)
+        {
+            string result = "";
+            if (strReportDes != null && strReportDes.Length > 0)
+            {
+                if (m_hashReprotDesToReportType == null)
+                {
+                    m_hashReprotDesToReportType = new System.Collections.Hashtable();
+                    List<iEdge4._0.ReportType> listReportType = getReportTypeList();
+                    if (listReportType != null)
+                    {
+                        foreach (iEdge4._0.ReportType item in listReportType)
+                        {
+
+                            // Hashtable.Add throws on a duplicate Name, and the exception leaves
+                            // the table only partly filled but not null, so later lookups never
+                            // rebuild it.
+                            m_hashReprotDesToReportType.Add(item.Name, item.ID);
+                        }
+                    }
+                    // If the list failed to load, the table stays empty but not null, so the
+                    // recursive call goes straight to the lookup branch and does not recurse
+                    // again.
+                    result = getReportTypeByDes(strReportDes);
+                }
+                else
+                {
+                    result = m_hashReprotDesToReportType[strReportDes].ToString();
+                }
+            }
+            return result;
+        }
+
+        private string getReportDescByReportType(string strReport)
+        {
+            string result = "";
+            if (strReport != null && strReport.Length > 0)
+            {
+                if (m_hashReprotTypeToReportDes == null)
+                {
+                    m_hashReprotTypeToReportDes = new System.Collections.Hashtable();
+                    List<iEdge4._0.ReportType> listReportType = getReportTypeList();
+                    if (listReportType != null)
+                    {
+                        foreach (iEdge4._0.ReportType item in listReportType)
+                        {
+
+                            m_hashReprotTypeToReportDes.Add(item.ID, item.Name);
+                        }
+                    }
+                    // Same lazy-build-and-recurse pattern as getReportTypeByDes; here an ID with
+                    // no entry gives an empty string rather than an exception.
+                    result = getReportDescByReportType(strReport);
+                }
+                else
+                {
+                    result = m_hashReprotTypeToReportDes[strReport] == null ? "" : m_hashReprotTypeToReportDes[strReport].ToString();
+                }
+
+            }
+            return result;
+        }
+
+
+        /// <summary>
+        /// Reads the local file first when bLoadLocalhost is set, and falls back to the bundled
+        /// resource when that is off or the read fails. A parse failure is swallowed and returns
+        /// null, so callers must handle a null list.
+        /// </summary>
+        private List<iEdge4._0.ReportType> getReportTypeList()
+        {
+            List<iEdge4._0.ReportType> list = null;
+            try
+            {
+                string jsonVal =null;
+                try
+                {
+                    if (bLoadLocalhost)
+                    {
+                        jsonVal = File.ReadAllText(Global.ConfigReportListFileName??"");
+                        Trace.WriteLine("read local config sucess!!!");
+                    }
+                }
+                catch (Exception)
+                {
+                    Trace.WriteLine("read local config error!!!");
+                }
+                
+                // A local file that reads successfully but is empty still counts as a result,
+                // because only null triggers the fallback to the bundled resource.
+                if (jsonVal == null)
+                {
+                    jsonVal = this.getJsonByResourceName(Global.Json_ReportList);
+                }
+                list = Newtonsoft.Json.JsonConvert.DeserializeObject<List<iEdge4._0.ReportType>>(jsonVal);
+            }
+            catch (Exception)
+            {
+            }
+            return list;
+        }
+
+
+        /// <summary>
+        /// Rebuilds m_hashSensorTypeToFolderId on every call, so _paint_sensor_type can resolve
+        /// folder IDs only after this has run. Any failure here shows the version-update message
+        /// and rethrows, unlike the report list loader.
+        /// </summary>
+        private List<iEdge4._0.SensorType> getSensorTypeList()
+        {
+            List<iEdge4._0.SensorType> list = null;
+            try
+            {
+                // The table is replaced before parsing starts, so if the load fails the table is
+                // left empty rather than holding the old mapping.
+                m_hashSensorTypeToFolderId = new System.Collections.Hashtable();
+                string jsonVal = null;
+                try
+                {
+                    if (bLoadLocalhost)
+                    {
+                        jsonVal = File.ReadAllText(Global.ConfigSensorListFileName??"");
+                        Trace.WriteLine("read local config sucess!!!");
+                    }
+                }
+                catch (Exception)
+                {
+                    Trace.WriteLine("read local config error!!!");
+                }
+                
+                    
+                if (jsonVal == null)
+                {
+                    jsonVal = this.getJsonByResourceName(Global.Json_SensorList);
+                }
+                list = Newtonsoft.Json.JsonConvert.DeserializeObject<List<iEdge4._0.SensorType>>(jsonVal);
+
+                // list is null when the JSON text is the literal null; the Count access then
+                // throws and is handled by the catch below.
+                for (int i = 0; i < list.Count; i++)
+                {
+                    iEdge4._0.SensorType item = list[i];
+                    if (bIsChinese)
+                    {
+                        // Name is overwritten in the list object itself, so the display text
+                        // follows the current language setting each time the list is loaded.
+                        item.Name = item.CnName;
+                    }
+                    else
+                    {
+                        item.Name = item.EnName;
+                    }
+
+                    if (item.Child != null && item.Child.Count > 0)
+                    {
+                        foreach (iEdge4._0.Sensor child in item.Child)
+                        {
+                            // Children whose Type is null or "0x0" get no folder mapping. If two
+                            // children share an ID, the first folder seen keeps the entry.
+                            if (child.Type != null && !child.Type.Equals("0x0"))
+                            {
+                                if (!m_hashSensorTypeToFolderId.ContainsKey(child.ID))
+                                {
+                                    m_hashSensorTypeToFolderId.Add(child.ID, item.ID);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                MessageBox.Show(languageShow.Msg_Content_Version_Update, languageShow.Msg_Title_Tip);
+                throw;
+            }
+            return list;
+        }
+
+
+        /// <summary>
+        /// Built once and cached. It holds every driver file name listed in the sensor list,
+        /// trimmed and without duplicates, plus a fixed set of radio, console, main and pos images.
+        /// </summary>
+        private System.Collections.Hashtable getDriversHash()
+        {
+            if (m_drivers_hash == null)
+            {
+                m_drivers_hash = new System.Collections.Hashtable();
+                List<iEdge4._0.SensorType> listReportType = getSensorTypeList();
+                if (listReportType != null)
+                {
+                    foreach (iEdge4._0.SensorType item in listReportType)
+                    {
+                        if (item == null) continue;
+
+                        if (item.Child != null && item.Child.Count > 0)
+                        {
+                            foreach (iEdge4._0.Sensor childVal in item.Child)
+                            {
+                                if (childVal.DriverName != null && childVal.DriverName.Trim().Length > 0)
+                                {
+                                    if (!m_drivers_hash.ContainsKey(childVal.DriverName.Trim()))
+                                    {
+
+                                        m_drivers_hash.Add(childVal.DriverName.Trim(), "");
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                // These names are added with Add, which throws if the sensor list already named
+                // the same file; the exception leaves the cache non-null but only partly filled.
+                m_drivers_hash.Add("drv4000_lora.bin", "");
+                m_drivers_hash.Add("drv4180_bc28.bin", "");
+                m_drivers_hash.Add("drv4181_esp.bin", "");
+                m_drivers_hash.Add("drv4182_n58.bin", "");
+                m_drivers_hash.Add("drv4183_a780.bin", "");
+                m_drivers_hash.Add("drv4184_n306.bin", "");
+                m_drivers_hash.Add("drv4185_bg95.bin", "");
+                m_drivers_hash.Add("drv4186_mn316.bin", "");
+                m_drivers_hash.Add("drv42ff_cnsl.bin", "");
+                m_drivers_hash.Add("main.bin", "");
+                m_drivers_hash.Add("pos.bin", "");
+                Trace.WriteLine(m_drivers_hash);
+            }
+
+
+            return m_drivers_hash;
+        }
+
+        /// <summary>
+        /// Returns null when the sensor ID is unknown or when the sensor list has not been loaded
+        /// yet.
+        /// </summary>
+        private string getSensorFolderIdByPID(string strPID)
+        {
+            string result = null;
+            if (strPID != null && m_hashSensorTypeToFolderId != null)
+            {
+                result = m_hashSensorTypeToFolderId[strPID] == null ? null : m_hashSensorTypeToFolderId[strPID].ToString();
+
+            }
+            return result;
+        }
+        #endregion
+
+
+        private void btnRefreshSerial_Click(object sender, RoutedEventArgs e)
+        {
+            InitPort();
+        }
+
+        /// <summary>
+        /// Lists the ports in the order GetPortNames returns them and leaves the last one selected;
+        /// with no ports the combo box is left empty.
+        /// </summary>
+        private void InitPort()
+        {
+            comboPort.Items.Clear();
+            // 搜索有效连接
+            string[] ports = System.IO.Ports.SerialPort.GetPortNames();
+
+            // 将可用端口号添加到ComboBox控件
+            for (int i = 0; i < ports.Length; i++)
+            {
+                comboPort.Items.Add(ports[i]);
+                comboPort.SelectedIndex = i;
+            }
+        }
+
+        private void Button_Click_2(object sender, RoutedEventArgs e)
+        {            
+            var text = btnOpen.Content.ToString();
+                    // The current action is decided from the button caption, so the caption must
+                    // stay exactly one of these two strings.
+                    if (text.Equals("打开串口") || text.Equals("Open"))
+                    {
+                        _openSerial();
+                    }
+                    else
+                    {
+                        _closeSerial();
+                    }    
+        }
+
+        private void _openSerial()
+        {
+            try
+            {
+                // A live CSerialDebug means the port is already in use, so a second open is
+                // ignored.
+                if (sp != null)
+                {
+                    return;
+                }
+
+                #region serialport对象创建
+                // The display thread starts before the port name is checked, so an invalid
+                // selection still leaves that thread running with IsStart set to true.
+                changeReceiveModeToReadByLine();
+
+                //初始化标志位
+                IsStart = true;
+
+                //清空队列
+                dataDispQueue.Clear();
+
+                //启动处理线程
+                dataStreamDisplayThread = new Thread(new ThreadStart(dataDispThreadHandler));
+                dataStreamDisplayThread.IsBackground = true;
+                dataStreamDisplayThread.Start();
+
+                string com = "";
+
+
+                // Takes the first "COM<digits>" in the selected text, so a caption such as "COM3
+                // (USB)" opens COM3.
+                Regex myRegex = new Regex(@"COM\d+");
+                Match item = myRegex.Match(comboPort.Text);
+                if (item != null && item.Groups[0].ToString() != string.Empty)
+                {
+                    com = item.Groups[0].ToString();
+                }
+                if (com == "")
+                {
+                    MessageBox.Show(languageShow.Msg_Content_Select_Com, languageShow.Msg_Title_Tip);
+                    return;
+                }
+
+                //配置串口相关参数
+                //设置串口相关参数         
+                serialPort = new System.IO.Ports.SerialPort(com);
+                // The baud rate comes from the selected item's text; a missing selection or
+                // non-numeric text throws, and the catch blocks below report it.
+                serialPort.BaudRate = int.Parse(((ComboBoxItem)comboBT.SelectedItem).Content.ToString());
+                serialPort.Parity = System.IO.Ports.Parity.None;
+                serialPort.StopBits = System.IO.Ports.StopBits.One;
+                serialPort.DataBits = 8;
+                // A 2 MB receive buffer, so large configuration dumps and transfer replies are not
+                // lost while the reader thread is busy.
+                serialPort.ReadBufferSize = 2 * 1024 * 1024;
+                serialPort.Encoding = Global.Encode;
+                if (sp == null)
+                {
+                    sp = new CSerialDebug(serialPort);
+                }
+                else
+                {
+                    sp.serialPort = serialPort;
+                }
+                Trace.WriteLine(serialPort.PortName);
+                sp.ReceiveTimeOut = Convert.ToInt32("10");
+                sp.Start();
+                #endregion
+                #region serialport事件
+                // Handlers are attached only after Start, so data that arrives before this point
+                // is not raised to them.
+                this.Dispatcher.Invoke(new Action(delegate
+                {
+                    sp.ReceivedEvent += sp_ReceivedEvent;
+                    sp.SendCompletedEvent += sp_SendCompletedEvent;
+                    sp.SendOverEvent += sp_SendOverEvent;
+                }));
+                #endregion
+
+            }
+            catch (System.IO.IOException ex)
+            {
+                MessageBox.Show(ex.Message);
+
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                // The UI state is taken from the real IsOpen value, so a failed open leaves the
+                // controls in the closed state.
+                if (serialPort != null)
+                {
+                    if (serialPort.IsOpen)
+                    {
+                        this.bOpen = true;
+
+                        btnOpen.Content = (bIsChinese) ? "关闭串口" : "Close";
+                        comboPort.IsEnabled = false;
+                        UpdatalabText();
+                    }
+                    else
+                    {
+
+                        this.bOpen = false;
+                        btnOpen.Content = (bIsChinese) ? "打开串口" : "Open";
+                        comboPort.IsEnabled = true;
+                        UpdatalabText();
+                        SetSendEnable(false);
+                    }
+                    _initControlStateAfterSerialChanged();
+                }
+            }
+        }
+        /// <summary>
+        /// Tears down any existing session and opens the port again with the current selection; it
+        /// is used before reading the configuration when the port is closed.
+        /// </summary>
+        private void _reOpenSerial()
+        {
+            try
+            {
+                if (sp != null)
+                {
+                    IsStart = false;
+
+                    // A file transfer is stopped through the protocol, and any other send through
+                    // the serial helper.
+                    if (sendModeType != SendModeType.File)
+                        sp.StopSend();
+                    else
+                        Stop();
+
+                    this.Dispatcher.Invoke(new Action(delegate
+                    {
+                        sp.ReceivedEvent -= sp_ReceivedEvent;
+                        sp.SendCompletedEvent -= sp_SendCompletedEvent;
+                        sp.SendOverEvent -= sp_SendOverEvent;
+                    }));
+                    sp.Stop();
+                    // Cleared so that the creation block below always runs.
+                    sp = null;
+                }
+
+                #region serialport对象创建
+                if (sp == null)
+                {
+                    changeReceiveModeToReadByLine();
+                    //初始化标志位
+                    IsStart = true;
+
+                    //清空队列
+                    dataDispQueue.Clear();
+
+                    //启动处理线程
+                    dataStreamDisplayThread = new Thread(new ThreadStart(dataDispThreadHandler));
+                    dataStreamDisplayThread.IsBackground = true;
+                    dataStreamDisplayThread.Start();
+                    string com = "";
+
+
+                    Regex myRegex = new Regex(@"COM\d+");
+                    Match item = myRegex.Match(comboPort.Text);
+                    if (item != null && item.Groups[0].ToString() != string.Empty)
+                    {
+                        com = item.Groups[0].ToString();
+                    }
+                    if (com == "")
+                    {
+                        MessageBox.Show(languageShow.Msg_Content_Select_Com, languageShow.Msg_Title_Tip);
+                        return;
+                    }
+                    //配置串口相关参数
+                    //设置串口相关参数           
+                    serialPort = new System.IO.Ports.SerialPort(com);
+                    serialPort.BaudRate = int.Parse(((ComboBoxItem)comboBT.SelectedItem).Content.ToString());
+                    serialPort.Parity = System.IO.Ports.Parity.None;
+                    serialPort.StopBits = System.IO.Ports.StopBits.One;
+                    serialPort.DataBits = 8;
+                    serialPort.ReadBufferSize = 2 * 1024 * 1024;
+                    serialPort.Encoding = Global.Encode;
+                    if (sp == null)
+                    {
+                        sp = new CSerialDebug(serialPort);
+                    }
+                    else
+                    {
+                        sp.serialPort = serialPort;
+                    }
+                    Trace.WriteLine(serialPort.PortName);
+                    sp.ReceiveTimeOut = Convert.ToInt32("10");
+                    sp.Start();
+                    this.Dispatcher.Invoke(new Action(delegate
+                    {
+                        sp.ReceivedEvent += sp_ReceivedEvent;
+                        sp.SendCompletedEvent += sp_SendCompletedEvent;
+                        sp.SendOverEvent += sp_SendOverEvent;
+                    }));
+                }
+                #endregion
+
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                // Unlike _openSerial, this marks the port open whenever a SerialPort object
+                // exists, even if opening failed.
+                if (serialPort != null)
+                {
+
+                    this.bOpen = true;
+
+                    btnOpen.Content = (bIsChinese) ? "关闭串口" : "Close";
+                    comboPort.IsEnabled = false;
+                    UpdatalabText();
+                    _initControlStateAfterSerialChanged();
+                }
+            }
+        }
+
+        private void _closeSerial()
+        {
+            // 关闭串口
+            try
+            {
+                if (sp == null)
+                {
+                    return;
+                }
+                // Setting this false ends the display thread loop, and the loop clears the queue
+                // as it exits.
+                IsStart = false;
+
+                if (sendModeType != SendModeType.File)
+                    sp.StopSend();
+                else
+                    Stop();
+
+                this.Dispatcher.Invoke(new Action(delegate
+                {
+                    sp.ReceivedEvent -= sp_ReceivedEvent;
+                    sp.SendCompletedEvent -= sp_SendCompletedEvent;
+                    sp.SendOverEvent -= sp_SendOverEvent;
+                }));
+                // Handlers are detached before Stop so no callback runs against a helper that is
+                // shutting down.
+                sp.Stop();
+                sp = null;
+            }
+            catch (System.IO.IOException ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                // The controls are updated only if a port object exists; when no port was ever
+                // created they keep their current state.
+                if (serialPort != null)
+                {
+                    if (serialPort.IsOpen)
+                    {
+                        this.bOpen = true;
+
+                        btnOpen.Content = (bIsChinese) ? "关闭串口" : "Close";
+                        comboPort.IsEnabled = false;
+                        UpdatalabText();
+                    }
+                    else
+                    {
+                        this.bOpen = false;
+                        btnOpen.Content = (bIsChinese) ? "打开串口" : "Open";
+                        comboPort.IsEnabled = true;
+                        UpdatalabText();
+                        SetSendEnable(false);
+                    }
+                    _initControlStateAfterSerialChanged();
+                }
+            }
+        }
+
+        private void SetSendEnable(bool IsEnable)
+        {
+            this.Dispatcher.Invoke(new Action(delegate
+            {
+                isDownCmd.IsChecked = IsEnable;
+            }));
+
+        }
+
+        private void UpdatalabText()
+        {
+            string strValue;
+            if (serialPort != null && serialPort.IsOpen)//打开串口
+            {
+                // Stop bits are cast to float, so StopBits.One prints as 1.
+                strValue = languageShow.Msg_Status_Open + string.Format("({0},{1},{2},{3},{4})", serialPort.PortName, serialPort.BaudRate, serialPort.Parity, serialPort.DataBits, (float)serialPort.StopBits);
+                txtStatus_Des.Text = strValue;
+
+            }
+            else
+            {
+                txtStatus_Des.Text = languageShow.Msg_Status_Close;
+            }
+        }
+
+        private void _initOpenButton()
+        {
+            btnOpen.Content = (bOpen) ? Constant.NAME_CLOSE_SERIAL : Constant.NAME_OPEN_SERIAL;
+        }
+
+        private void _initControlStateAfterSerialChanged()
+        {
+            SolidColorBrush openColor = new SolidColorBrush(Colors.Green);
+            SolidColorBrush closeColor = new SolidColorBrush(Colors.Gray);
+            txtStatus.Foreground = (bOpen) ? openColor : closeColor;
+            txtStatus_Des.Foreground = (bOpen) ? openColor : closeColor;
+            comboPort.IsEnabled = (!bOpen);
+            comboBT.IsEnabled = (!bOpen);
+        }
+
+        #region 串口事件-数据收发处理和更新UI界面
+        private void sp_ReceivedEvent(object sender, SerialDebugReceiveData e)
+        {
+            if (e != null)
+            {
+                this.Dispatcher.Invoke(new Action(delegate
+                {
+                    string msg = "";
+                    var sbMsg = new StringBuilder();
+                }));
+            }
+            // The data is passed to the protocol only during a file transfer. A null event
+            // argument reaching this point would throw on e.ReceiveData.
+            if (sendModeType==SendModeType.File)
+            {
+                ReceivedFromUart(e.ReceiveData);
+            }
+        }
+
+        public void ReceivedFromUart(byte[] data)
+        {
+            try
+            {
+                if (FileTransProtocol != null)
+                    FileTransProtocol.ReceivedFromUart(data);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void sp_SendCompletedEvent(object sender, SendCompletedEventArgs e)
+        {
+            this.Dispatcher.Invoke(new Action(delegate
+            {
+                string msg = "";
+                var sbMsg = new StringBuilder();
+            }));
+        }
+
+        private void sp_SendOverEvent(object sender, EventArgs e)
+        {
+            //发送完成
+
+
+            if (sendModeType != SendModeType.File)
+                SetSendEnable(false);
+        }
+
+        //将显示缓冲区的数据显示出来
+        private void DisplayContent(SerialStreamType type, string text)
+        {
+            if (text != "")
+            {
+                //处理新数据
+                if (type == SerialStreamType.Receive)
+                {
+                    TextBoxReceiveAppend(ReceiveColor, text.ToString());
+                }
+                else if (type == SerialStreamType.Send)
+                {
+                    TextBoxReceiveAppend(SendColor, text.ToString());
+                }
+            }
+        }
+
+
+
+        //线程_数据流处理
+        private void dataDispThreadHandler()
+        {
+            // Collects consecutive items of the same direction into one buffer. When the direction
+            // changes, the other buffer is flushed, and both are flushed once the queue is empty,
+            // so the display updates in batches of about 10 ms.
+            ulong newRxCounter = RxCounter;
+            ulong newTxCounter = TxCounter;
+
+            DateTime time = DateTime.Now;
+
+            SerialStreamType oldType = SerialStreamType.Receive;
+
+            StringBuilder receiveBuf = new StringBuilder();
+            StringBuilder sendBuf = new StringBuilder();
+            SerialStreamContent dat=null;
+            while (IsStart)
+            {
+                dat = null;
+                // The queue is shared with the producers, so it is always locked before Dequeue.
+                lock (dataDispQueue)
+                {
+                    if (dataDispQueue.Count > 0)
+                    {
+                        dat = dataDispQueue.Dequeue();
+                    }
+                }
+                if (dat != null)//有新数据
+                {
+                    switch (dat.Type)
+                    {
+                        case SerialStreamType.Receive:
+                            if (oldType != SerialStreamType.Receive)
+                            {
+                                //显示到Text
+                                DisplayContent(oldType, sendBuf.ToString());
+                                sendBuf.Remove(0, sendBuf.Length);
+                            }
+
+                            // The counters change on this thread only; they are not locked.
+                            RxCounter += (ulong)dat.DataLen;
+                            oldType = dat.Type;
+                            receiveBuf.Append(dat.Content);
+
+                            break;
+
+                        case SerialStreamType.Send:
+                            if (oldType != SerialStreamType.Send)
+                            {
+                                DisplayContent(oldType, receiveBuf.ToString());
+                                receiveBuf.Remove(0, receiveBuf.Length);
+                            }
+
+                            TxCounter += (ulong)dat.DataLen;
+                            oldType = dat.Type;
+                            sendBuf.Append(dat.Content);
+
+                            break;
+                    }
+                    oldType = dat.Type;
+                }
+                else//处理完现有数据
+                {
+                    if (receiveBuf.Length > 0)
+                    {
+                        //显示到Text
+                        DisplayContent(oldType, receiveBuf.ToString());
+                        receiveBuf.Remove(0, receiveBuf.Length);
+                    }
+                    if (sendBuf.Length > 0)
+                    {
+                        //显示到Text
+                        DisplayContent(oldType, sendBuf.ToString());
+                        sendBuf.Remove(0, sendBuf.Length);
+                    }
+                    // Polls every 10 ms when idle instead of blocking.
+                    Thread.Sleep(10);
+                }
+            }
+            //已经停止
+            lock (dataDispQueue)
+            {
+                dataDispQueue.Clear();
+            }
+
+        }
+
+        private void TextBoxReceiveAppend(string appendText)
+        {
+            TextBoxReceiveAppend(Colors.Black, appendText);
+        }
+
+        private void TextBoxReceiveAppend(Color color, string appendText)
+        {
+            if (appendText == string.Empty)
+                return;
+            // In terminal mode nothing is appended here.
+            if (HyperTerminalMode)
+                return;
+            this.Dispatcher.Invoke(new Action(delegate
+            {
+
+            }));
+        }
+
+        private ulong RxCounter;
+        private ulong TxCounter;
+
+        private bool IsStart = false;
+        #endregion
+
+
+        //接受串口通知类1
+        public void ReceSerialPortByte(byte[] bufIn)
+        {
+            var buf = bufIn;
+            Trace.WriteLine(buf);
+        }
+
+        //接受串口通知类2
+        public void ReceSerialPortString(string strVal)
+        {
+            // Each serial line is logged, scrolled into view and then checked for configuration
+            // lines.
+            rtuLog.Dispatcher.Invoke(new Action(delegate
+            {
+                //显示在分配文本框
+                rtuLog.AppendText(strVal);
+            }));
+            //自动滚动
+            scrollView.Dispatcher.Invoke(new Action(() =>
+            {
+                scrollView.ScrollToBottom();
+            }));
+
+            //串口收集CFG
+            collectCfg(strVal);
+            
+        }
+
+        //串口收集CFG
+        private void collectCfg(string strVal)
+        {
+            // Collection runs only after a read request. "set Magic" starts a new buffer, and any
+            // line containing "set WPWD" ends the dump, so WPWD must be the last key the device
+            // prints.
+            if (bLoadCfg)
+            {
+                Trace.WriteLine(strVal);
+                if (strVal.Contains("set"))
+                {
+                    if (strVal.Contains("set Magic"))
+                    {
+                        bLoadCfg = true;
+                        // The buffer starts at "set Magic", which drops any prompt text that comes
+                        // before it on the same line.
+                        strCFG = strVal.Substring(strVal.IndexOf("set Magic"));
+                    }
+                    else if (strVal.Contains("set "))
+                    {
+                        strCFG += strVal;
+                    }
+                }
+
+                if (strVal.Contains("set WPWD"))
+                {
+                    if (strCFG != null && strCFG.Length > 0)
+                    {
+                        // Cleared before parsing so that repeated WPWD lines cannot parse the same
+                        // buffer twice.
+                        bLoadCfg = false;
+
+                        Trace.WriteLine("Read Config:");
+
+
+                        Trace.WriteLine(strCFG);
+
+                        
+                        // Parsing and painting touch controls, so they run on the UI thread.
+                        this.Dispatcher.Invoke(new Action(() =>
+                        {
+                            //load转换的到config对象并处理
+                            _convertCfg(strCFG);
+
+                            _paintContol();
+                        }));
+                    }
+                }
+            }
+        }
+
+
+
+        #region 发送数据
+        public List<CSendParam> GetSendList()
+        {
+            return GetSendList(null);
+        }
+
+        /// <summary>
+        /// Splits the text at line breaks into numbered commands, trimming each one and skipping
+        /// blanks; numbering starts at 1. Given text is used first, then the command box.
+        /// </summary>
+        public List<CSendParam> GetSendList(string strCmd)
+        {
+            List<CSendParam> listSend = new List<CSendParam>();
+
+            this.Dispatcher.Invoke(new Action(() =>
+            {
+                string cmd = "";
+                if (strCmd != null)
+                {
+                    cmd = strCmd;
+                }
+                else if (txtCmd.Text.Length > 0)
+                {
+                    cmd = txtCmd.Text;
+                }
+                if (cmd.EndsWith(Constant.ENTER))
+                {
+                    cmd = cmd.Substring(0, cmd.Length - Constant.ENTER.Length);
+                }
+                string[] arrCmd = cmd.Split(new string[] { Constant.ENTER }, StringSplitOptions.RemoveEmptyEntries);
+
+                int count = 0;
+                string tmpCmd = null;
+                foreach (var item in arrCmd)
+                {
+                    if (item == null)
+                    {
+                        continue;
+                    }
+                    else
+                    {
+                        tmpCmd = item.Trim();
+                        if (tmpCmd.Length > 0)
+                        {
+                            CSendParam paramVal = new CSendParam(++count, tmpCmd);
+                            listSend.Add(paramVal);
+                        }
+
+                    }
+                }
+            }));
+            return listSend;
+        }
+
+        private void updateSendState()
+        {
+            if (chkSendThenClear.IsChecked == true)
+            {
+                txtCmd.Clear();
+            }
+            else
+            {
+
+            }
+        }
+
+
+        private void btnSendCmd_Click(object sender, RoutedEventArgs e)
+        {
+            sent();
+        }
+
+        private void txtCmd_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Return)
+            {
+                sent();
+                e.Handled = true;
+            }
+
+
+        }
+
+        private void sent()
+        {
+            sent(null);
+        }
+
+        private void sent(string strCmd)
+        {
+            if (serialPort == null || !serialPort.IsOpen)
+            {
+                MessageBox.Show(languageShow.Msg_Content_First_Open_Serial, languageShow.Msg_Title_Tip);
+                return;
+            }
+            // This forces ASCII mode and ends any file-transfer receive routing before a plain
+            // command is sent.
+            this._FileTransMode = FileTransmitMode.ASCII;
+
+            sendModeType = SendModeType.Normal;
+
+            if (sendModeType != SendModeType.File)
+            {
+                List<CSendParam> listSend = new List<CSendParam>();
+                if (strCmd == null)
+                {
+                    listSend = GetSendList();
+                }
+                else
+                {
+                    listSend = GetSendList(strCmd);
+                }
+
+                if (listSend.Count <= 0)
+                {
+                    MessageBox.Show(languageShow.Msg_Content_No_Data_Send, languageShow.Msg_Title_Send);
+                    return;
+                }
+                SetSendEnable(true);
+                sp.Send(listSend, 1);
+            }
+
+            else
+            {
+                SetSendEnable(true);
+            }
+
+        }
+        #endregion
+
+        #region 读参数
+
+
+
+        private void btnReadCfg_Click(object sender, RoutedEventArgs e)
+        {
+            if (serialPort == null || !serialPort.IsOpen)
+            {
+                //重新打开串口
+                _reOpenSerial();
+            }
+            // The flag must be set before the read command goes out, or the reply lines are not
+            // collected.
+            bLoadCfg = true;
+            _clearControl();
+            sent(Constant.CMD_READ_CONFIG);
+
+        }
+
+        #endregion
+        #region 写参数
+        private void btnWriteCfg_Click(object sender, RoutedEventArgs e)
+        {
+            if (serialPort == null || !serialPort.IsOpen)
+            {
+
+                MessageBox.Show(languageShow.Msg_Content_First_Open_Serial, languageShow.Msg_Title_Write);
+            }
+            else if (this.config == null)
+            {
+                MessageBox.Show(languageShow.Msg_Content_First_Read, languageShow.Msg_Title_Write);
+            }
+            else
+            {
+
+
+                // The configuration is written to a file and sent through YMODEM; the start waits
+                // one second before the file is sent.
+                string strSendText = getWaitWriteCfgString(true);
+                if (strSendText.Length > 0)
+                {
+                    writeCfgToFile(strSendText);
+                    WaiteSendFileName = Global.ConfigFileName;
+                    startXModem("Cfg", 1);
+                    Thread.Sleep(1000);
+                    sendFile();
+                    Trace.WriteLine(WaiteSendFileName);
+                    rtuLog.AppendText("\r\n>>>>>>>>  Writing Config...  >>>>>>>>\r\n");
+                    // A copy of the configuration is saved under the upper-cased DevEui.
+                    seveCfgToFolder(txtDevEui.Text.Trim().ToUpper(), strSendText);
+
+                    //自动升级驱动
+                    if (chkAutoSaveDriver.IsChecked == true)
+                    {
+                            // The driver write is scheduled to run after 5000 ms, after the
+                            // configuration transfer.
+                            restart(true, exeWriteDrive, 5000);
+                    }
+
+                }
+                else
+                {
+                    MessageBox.Show(languageShow.Msg_Content_No_Need_Write, languageShow.Msg_Title_Write);
+                    return;
+                }
+
+
+            }
+
+        }
+
+        private void exeWriteDrive()
+        {
+            this.Dispatcher.Invoke(new Action(() =>
+                            {
+                                // Start times add up: each driver waits the base time plus the
+                                // previous driver's SleepTime, beginning with 3000 for the first.
+                                // For example, with a base of 2000 and SleepTimes of 4000 and
+                                // 1500, the waits are 5000 and 9000.
+                                int lastSleepTime = 3000;
+                                int allSleepTime = Global.DriverSendSleepTime;
+
+
+                                StringBuilder sbErroDriver = new StringBuilder();
+                                List<iEdge4._0.Sensor> listDriverName = getWriteDriverList(sbErroDriver);
+                                foreach (var item in listDriverName)
+                                {
+                                    string strDriverName = item.DriverName;
+                                    allSleepTime = allSleepTime + lastSleepTime;
+                                    lastSleepTime = item.SleepTime;
+
+                                    startXModem("Driver" + strDriverName, allSleepTime);
+                                    int iSleepTwo = allSleepTime + 500;
+
+
+                                    // Each driver runs on its own background thread. The start
+                                    // times computed above, not a join, keep the transfers in
+                                    // order.
+                                    Thread thrd = new Thread(() =>
+                                     {
+                                             try
+                                             {
+
+                                                 String FileName = Global.BasePath + @"\bin\driver\" + Constant.DRIVER_BIN_VERSION + @"\" + strDriverName;
+
+                                                 Thread.Sleep(allSleepTime);
+                                                 WaiteSendFileName = FileName;
+                                                 sendFile();
+                                                 rtuLog.AppendText("\r\n>>>>>>>>  Writing Driver...  >>>>>>>>\r\n" + strDriverName);
+
+                                                 Thread.Sleep(iSleepTwo);
+                                             }
+                                             catch (Exception)
+                                             {
+                                                 Trace.WriteLine(strDriverName + " error!!!");
+
+                                                 // These controls are changed from a worker thread
+                                                 // without Dispatcher.Invoke, so WPF throws here and
+                                                 // the exception escapes this catch.
+                                                 bSendingSuccess = false;
+
+                                                 isDownCmd.IsChecked = false;
+                                                 btnWriteEndFlag.IsChecked = false;
+                                             }
+                                         }) { IsBackground = true, Name = "sendDriverThread" + strDriverName };
+
+                                    thrd.Start();
+                                }
+
+                                // Waits for the transfers to finish, then lists the drivers that
+                                // were not matched.
+                                Thread client = new Thread(delegate ()
+                                {
+                                    checkSendingState();
+
+                                    //全部发送完成后打印没有发送成功的驱动
+                                    if (sbErroDriver.Length > 0)
+                                    {
+                                        var strInfo = languageShow.Msg_Content_Missing_File + ":\r\n" + sbErroDriver.ToString();
+                                        rtuLog.Dispatcher.Invoke(new Action(delegate
+                                        {
+                                            rtuLog.AppendText("\r\n>>>>>>>>>>>>>>>>>\r\n" + strInfo + "\r\n");
+                                        })); 
+
+                                    }
+                                });
+                                client.Start();
+
+                            }));//end
+
+
+        }
+
+        /// <summary>
+        /// Chooses drivers in two steps: first through sensors that match the configuration data,
+        /// then through library names that the configuration requires. A driver name is added only
+        /// once.
+        /// </summary>
+        private List<iEdge4._0.Sensor> getWriteDriverList(StringBuilder sbErroDriver)
+        {
+            List<iEdge4._0.Sensor> list = new List<iEdge4._0.Sensor>();
+            List<string> hasDriver = new List<string>();
+            this.Dispatcher.Invoke(new Action(() =>
+            {
+                if (config != null)
+                {
+                    if (config.DriverData != null && config.DriverData.Length > 0)
+                    {
+                        {
+                            //获取传感器列表
+
+
+                            List<iEdge4._0.SensorType> listSensorType = getSensorTypeList();
+                            foreach (iEdge4._0.SensorType item in listSensorType)
+                            {
+                                if (item == null) continue;
+
+                                List<iEdge4._0.Sensor> listSensor = item.Child;
+                                if (listSensor != null) //列表中是否有当前传感器类型，如果没有继续向下
+                                {
+                                    foreach (iEdge4._0.Sensor sensor in listSensor)
+                                    {
+                                        if (sensor.DriverName != null && sensor.DriverName.Trim().Length > 0)
+                                        {
+                                            lock (config.DriverData)
+                                            {
+                                                var result = checkSensorIDAndNeedSaveDrive(config.DriverData, sensor);
+                                                if (result)
+                                                {
+                                                    if (!hasDriver.Contains(sensor.DriverName.Trim()))
+                                                    {
+                                                        hasDriver.Add(sensor.DriverName.Trim());
+                                                        list.Add(sensor);
+                                                    }
+                                                }
+                                            }
+
+
+                                        }
+                                    }
+
+                                }
+                            }
+
+                        }
+                        // This relies on getDriversHash having filled m_drivers_hash earlier;
+                        // otherwise this line throws.
+                        foreach (string driverName in m_drivers_hash.Keys)
+                        {
+                            if (hasDriver.Contains(driverName)) continue;
+
+                            var result = checkDriverNeedSaveByConfigDriverLib(config.DriverData, driverName);
+                            if (result)
+                            {
+                                iEdge4._0.Sensor tmpSensor = new iEdge4._0.Sensor();
+                                tmpSensor.DriverName = driverName;
+                                hasDriver.Add(driverName);
+                                list.Add(tmpSensor);
+                            }
+                        }
+                        // Aggregate without a seed throws on an empty sequence, which happens when
+                        // every known driver was matched.
+                        sbErroDriver.Append(getLowerCaseString(m_drivers_hash.Keys.OfType<string>().Where(item => !hasDriver.Contains(item)).Aggregate((str, item) => { return str + "\r\n" + item; })));
+                    }
+                }
+
+            }));
+            Trace.WriteLine("待烧录的驱动个数：" + list.Count + " " + hasDriver.ToString());
+
+            return list;
+        }
+
+
+
+
+
+        #region startXmodem
+
+
+        /// <summary>
+        /// The transfer mode is always set to YMODEM, so the XMODEM branch never runs. An existing
+        /// protocol object of the right type is reused, and only its timeout changes.
+        /// </summary>
+        private void startXModem(string strName, int lTime)
+        {
+            this.Dispatcher.Invoke(new Action(() =>
+            {
+                CreateLogFile(strName);
+
+                FileTransWorkStep = FileTransmitWorkStep.Idle;
+                this.Stop();
+
+                BufSend = 0;
+                sendData = null;
+
+                this._FileTransMode = FileTransmitMode.YMODEM;
+
+                this.sendModeType = SendModeType.File;
+                switch (_FileTransMode)
+                {
+                    case FileTransmitMode.XMODEM:
+                        if (FileTransProtocol == null || FileTransProtocol.GetType() != typeof(XModem))
+                        {
+                            FileTransProtocol = new XModem()
+                            {
+                                SendCompleted = XModem_SendCompleted,
+                                SendData = XModem_SendData
+                            };
+                        }
+                        FileTransProtocol.TimeOut = lTime;
+                        break;
+
+                    case FileTransmitMode.YMODEM:
+                    case FileTransmitMode.YMODEM_G:
+                        if (FileTransProtocol == null || FileTransProtocol.GetType() != typeof(YModem))
+                        {
+                            FileTransProtocol = new YModem()
+                            {
+                                SendCompleted = XModem_SendCompleted,
+                                SendData = XModem_SendData
+                            };
+                        }
+
+                        FileTransProtocol.TimeOut = lTime;
+                        break;
+                }
+            })); 
+
+        }
+
+
+
+        #endregion
+
+
+        private void writeCfgToFile(string strVal)
+        {
+            if (!Directory.Exists(Global.BasePath))
+            {
+                Directory.CreateDirectory(Global.BasePath);
+            }
+            // Overwrites the previous configuration file each time; the file is closed before the
+            // transfer reads it.
+            StreamWriter sw = new StreamWriter(Global.ConfigFileName);
+            sw.Write(strVal);
+            sw.Close();
+
+        }
+        #endregion
+
+
+    }
+}
