@@ -10,12 +10,9 @@ using System.Windows.Threading;
 using iEdge4.config;
 using System.Windows.Media;
 using System.IO;
-using iEdge4._0.base_x.ThreadPool;
 using iEdge4._0;
 using iEdge4._0.util;
-using iEdge4._0.update;
 using Button = System.Windows.Controls.Button;
-using MessageBoxEx = iEdge4._0.messagebox.MessageBoxEx;
 using Thread = System.Threading.Thread;
 using Label = System.Windows.Controls.Label;
 using ReportType = iEdge4._0.ReportType;
@@ -25,10 +22,7 @@ using MessageBox = System.Windows.MessageBox;
 using Microsoft.Win32;
 using Color = System.Windows.Media.Color;
 using ComboBox = System.Windows.Controls.ComboBox;
-using iEdge4.rs485;
-using iEdge4._0.protocol.model;
-using iEdge4._0.util.rs485;
-using iEdge4._0.local;
+using iEdge4.util;
 using Newtonsoft.Json;
 namespace iEdge4
 {

@@ -15,6 +15,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using iEdge4._0;
+using iEdge4.util;
 using System.Drawing;
 using System.Drawing.Imaging;
 

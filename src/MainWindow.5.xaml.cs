@@ -10,17 +10,20 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using iEdge4._0;
+using iEdge4.util;
 
 namespace iEdge4
 {
     public partial class MainWindow : Window
     {
+        /// <summary>串口是否已打开</summary>
+        private bool bOpen = false;
+
         /// <summary>
         /// These static flags are shared by every MainWindow instance.
         /// </summary>
         private static bool bLoadLocalhost = true;
         private static bool bLoadCfg = true;
-        private static bool bOpen = false;
         private static bool bIsChinese = true;
         private static int m_iSleepAfterResetDefaut = 5000;
         private static bool isShowMaxIcon = true;
@@ -274,7 +277,7 @@ namespace iEdge4
                 lock (owner.dataDispQueue)
                 {
                     owner.collectCfg(context.e.ASCIIString);
-                    owner.dataDispQueue.Enqueue(new SerialStreamContent(SerialStreamType.Receive, sbMsg.ToString(), context.e.DataLen));
+                    owner.dataDispQueue.Enqueue(new SerialStreamContent(SerialStreamType.Receive, msg, context.e.DataLen));
                 }
             }
         }

@@ -952,10 +952,6 @@ namespace iEdge4
             }));
         }
 
-        private ulong RxCounter;
-        private ulong TxCounter;
-
-        private bool IsStart = false;
         #endregion
 
 

@@ -1,5 +1,4 @@
 using iEdge4._0;
-using iEdge4.applicationlayer;
 using iEdge4.config;
 using iEdge4.FileTransmit;
 using iEdge4.Serial;
@@ -57,7 +56,6 @@ namespace iEdge4
         public SerialPort serialPort;
         private CSerialDebug sp;
 
-        private delegate void TextBoxAppendDel(TextBox tb, String s);
         private TextBoxAppendDel txtReceiveAppend;
 
         private iEdge4.config.Config config = null;
@@ -81,11 +79,6 @@ namespace iEdge4
 		//文件列表的索引, 准备传送的文件为索引指定.
 		private int fileIndex=0;
         private int packetNo=0;
-        private enum FileTransmitMode
-        {
-            ASCII = 0x01,
-            Binary = 0x02
-        }
 
 		static LanguageShow languageShow;
 

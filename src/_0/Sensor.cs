@@ -14,6 +14,7 @@ namespace iEdge4._0
         private string cnName;//中文名称
         private string driverName;//驱动文件名称
         private int sleepTime;
+        private bool show;
 
         /// <summary>
         /// Parameterless constructor lets Json.NET create the object before filling its properties.
@@ -46,10 +47,19 @@ namespace iEdge4._0
             set { sleepTime = value; }
         }
 
-        public string Code
+        public string Type
         {
             get { return code; }
             set { code = value; }
+        }
+
+        /// <summary>
+        /// 是否在传感器下拉列表中显示; false hides the sensor outside folder "11".
+        /// </summary>
+        public bool Show
+        {
+            get { return show; }
+            set { show = value; }
         }
 
         public string Name
