@@ -501,7 +501,7 @@ namespace iEdge4
                 decimal hex = HexDecConvert.HexaToDecimal(text);
                 hex = hex + 1;
                 Trace.WriteLine(hex);
-                string eui = HexDecConvert.DecimalToHex(hex, false);
+                string eui = HexDecConvert.DecimalToHex(hex, false).PadLeft(text.Length, '0');
                 txtDevEui.Text = eui;
                 // The module EUI follows the device EUI, matching what txtDevEui_TextChanged does.
                 txtLoraModuleEui.Text = eui;

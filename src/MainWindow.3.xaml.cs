@@ -86,17 +86,13 @@ namespace iEdge4
         }
 
         /// <summary>
-        /// Waits iSleepTime ms on a background thread and then starts the capture, so the UI thread
-        /// is never blocked. Background threads are ended when the application closes, which can
-        /// drop a pending shot.
+        /// Waits iSleepTime ms on a background thread, selects tab i and then starts the capture
+        /// (TabScreenShotTask), so the UI thread is never blocked. Background threads are ended
+        /// when the application closes, which can drop a pending shot.
         /// </summary>
         private void _saveCfgScreenItem(int i, int iSleepTime, string fileName)
         {
-            var saveScreenThread = new Thread(delegate ()
-            {
-                Thread.Sleep(iSleepTime);
-                startThreadSaveScreenShot(i, fileName);
-            });
+            var saveScreenThread = new Thread(new TabScreenShotTask { owner = this, i = i, iSleepTime = iSleepTime, fileName = fileName }.Run);
             saveScreenThread.IsBackground = true;
             saveScreenThread.Name = "_saveCfgScreen" + i;
             saveScreenThread.Start();
@@ -108,12 +104,9 @@ namespace iEdge4
         /// </summary>
         private void startThreadSaveScreenShot(int i, string fileName)
         {
-            // The capture and the PNG write run on one more background thread. Each shot is taken
-            // from the screen when this thread runs, not when it was scheduled.
-            var saveScreenThread = new Thread(delegate ()
-            {
-                SaveToPng(GetCapture(), fileName);
-            });
+            // One more background thread waits 100 ms, then captures and writes the PNG on the UI
+            // thread (SaveScreenShotTask). Each shot is taken from the screen at that moment.
+            var saveScreenThread = new Thread(new SaveScreenShotTask { owner = this, fileName = fileName }.Run);
             saveScreenThread.IsBackground = true;
             saveScreenThread.Name = "paintShot" + i;
             saveScreenThread.Start();
@@ -185,11 +178,7 @@ namespace iEdge4
         /// </summary>
         private void _autoGetCfg(int iSleepTime)
         {
-            var saveScreenThread = new Thread(delegate ()
-            {
-                Thread.Sleep(iSleepTime);
-                sendCmdGetCfg();
-            });
+            var saveScreenThread = new Thread(new ReloadConfigTask { owner = this, iSleepTime = iSleepTime }.Run);
             saveScreenThread.IsBackground = true;
             saveScreenThread.Name = "_autoGetCfg";
             saveScreenThread.Start();
@@ -222,25 +211,10 @@ namespace iEdge4
 
             try
             {
-                new Thread(delegate ()
-                {
-                    // With safe mode, the safe-mode command goes out 500 ms plus iSleepTime before
-                    // the restart command. Without it, only the iSleepTime wait applies, 1000 ms
-                    // from the button.
-                    if (isGotoSafeMode)
-                    {
-                        sendCmdGotoSafeMode();
-                        Thread.Sleep(500);
-                    }
-                    Thread.Sleep(iSleepTime);
-                    sendCmdRestart();
-                    // exeOther runs on this background thread right after the restart command is
-                    // sent, not on the UI thread.
-                    if (exeOther != null)
-                    {
-                        exeOther();
-                    }
-                })
+                // After iSleepTime (1000 ms from the button) RestartTask sends no-confirm, restart
+                // 500 ms later and, with safe mode, the safe-mode command 100 ms after that.
+                // exeOther then runs on this background thread, not on the UI thread.
+                new Thread(new RestartTask { owner = this, isGotoSafeMode = isGotoSafeMode, exeOther = exeOther, iSleepTime = iSleepTime }.Run)
                 {
                     IsBackground = true,
                     Name = "sendCmdReStartThread"
@@ -268,19 +242,19 @@ namespace iEdge4
                     return;
                 }
 
-                // The selected communication item's Tag must equal a ReportType Caption. If no
-                // caption matches, the form is left unchanged.
+                // The selected communication item's Tag is a ReportType ID. If no ID matches, the
+                // form is left unchanged.
                 string strVal = item.Tag.ToString();
                 if (strVal == null)
                 {
                     return;
                 }
 
-                List<iEdge4._0.ReportType> list2 = reportTypeList.Where(x => x.Caption == strVal).ToList();
+                List<iEdge4._0.ReportType> list2 = reportTypeList.Where(new ReportTypeMatcher { strVal = strVal }.Matches).ToList();
 
                 if (list2 != null && list2.Count > 0)
                 {
-                    // When several report types share a caption, only the first is used.
+                    // When several report types share an ID, only the first is used.
                     ReportType reportType = list2[0];
                     if (reportType != null && reportType.DefaultCfg != null)
                     {
@@ -836,6 +810,173 @@ namespace iEdge4
             catch (Exception)
             {
                 MessageBox.Show(languageShow.Msg_Content_Read_Reboot, languageShow.Msg_Title_Read);
+            }
+        }
+
+        // 界面转换为 set 命令行，_convertCfg + _paintContol 的逆过程
+        /// <summary>
+        /// Gives the form as lines "set &lt;Key&gt; &lt;Value&gt;\r", keys as the unit prints them (the
+        /// Config property names, Cycle_0 as Cycle[0]) and each line ending in \r like the unit's
+        /// reply lines, so _convertCfg reads the text back. With bOnlyChanged only the values that
+        /// differ from this.config are given, so an unchanged form gives "". ROM and Position are not
+        /// on the form and are not given.
+        /// </summary>
+        private string getWaitWriteCfgString(bool bOnlyChanged)
+        {
+            // _dealHexData shows the hex LoRa values as decimal; any other text is written as typed.
+            string toHex(string strDec) => int.TryParse(strDec, out int iVal) ? "0x" + iVal.ToString("X") : strDec;
+
+            // Magic first and WPWD last, as the unit prints them (see collectCfg). Magic is the
+            // unit's own (read-only on the form): it is never written, only exported for import.
+            var items = new List<KeyValuePair<string, string>>();
+            void add(string key, string val) => items.Add(new KeyValuePair<string, string>(key, val));
+            add("Magic", bOnlyChanged ? null : txtMagic.Text.Trim());
+            // 上报名称转换为 ID, e.g. "LoRa_CN470" -> "0x4000"; none chosen gives no line
+            string strReport = getReportTypeByDes(comboCommunication.Text);
+            add("Report", strReport.Length > 0 ? strReport : null);
+            add("CTRL", txtCtrl.Text.Trim());
+            add("EUI", txtDevEui.Text.Trim());
+            add("LoRaEUI", txtLoraModuleEui.Text.Trim());
+            add("LoRaAPP", txtLoraAppEui.Text.Trim());
+            add("LoRaKey", txtLoraAppKey.Text.Trim());
+            // _dealSpecial shows "0x1F" as "1F" and "0x0" as "00".
+            string strGroup = comboLoraGroup.Text.Trim();
+            add("LoRaGroup", "0x" + (strGroup.Equals("00") ? "0" : strGroup));
+            // ADR open is "0x2"; closed keeps the unit's value unless that was "0x2", else "0x0".
+            string strCtrl = this.config == null ? null : this.config.LoRaCtrl;
+            add("LoRaCtrl", comboLoraAdr.Text == languageShow.enumOpen ? "0x2" : (strCtrl != null && !strCtrl.Equals("0x2") ? strCtrl : "0x0"));
+            add("LoRaAckLmt", toHex(txtLoraAckLmt.Text.Trim()));
+            add("LoRaAckDly", toHex(txtLoraAckDly.Text.Trim()));
+            add("LoRaNBTrans", toHex(txtLoraNBTrans.Text.Trim()));
+            add("LoRaTX", txtLoraTX.Text.Trim());
+            add("LoRaRX", txtLoraRX.Text.Trim());
+            add("LoRaFlags", radioConfirm.IsChecked == true ? "0x1" : "0x0");
+            add("ResetModule", txtLoraResetModule.Text.Trim());
+            add("ResetSystem", txtLoraResetSystem.Text.Trim());
+            add("Publish", txtMQTTPublish.Text.Trim());
+            add("Subscribe", txtMQTTSubscribe.Text.Trim());
+            add("MUSR", txtMQTTUserName.Text.Trim());
+            add("MPWD", txtMQTTPWD.Text.Trim());
+            add("MCID", txtMQTTClientID.Text.Trim());
+            add("DNS", txtDNS.Text.Trim());
+            add("Port", txtMQTTPort.Text.Trim());
+            add("URL", txtMQTTURL.Text.Trim());
+            add("BAND", txtBAND.Text.Trim());
+            add("APN", txtAPN.Text.Trim());
+            add("SSID", txtWifiSSID.Text.Trim());
+
+            string[] slotNames = { "Power", "Periodic", "IO", "SRSV", "ARG", "THW0", "THW1", "THW2", "THW3", "THW4", "THW5", "THLD", "D0", "D1", "D2" };
+            for (int i = 1; i <= 8; i++)
+            {
+                // Slot i on the form is index i-1, e.g. slot 1 gives Cycle[0].
+                Sensor sensor = (FindName("comboSensor" + i) as ComboBox).SelectedItem as Sensor;
+                add("Cycle_" + (i - 1), getCommonCycle(i).ToString());
+                add("Type_" + (i - 1), sensor == null ? null : sensor.Type);
+                add("PID_" + (i - 1), sensor == null ? null : sensor.ID);
+                foreach (string name in slotNames)
+                {
+                    add(name + "_" + (i - 1), (FindName("txtSensor" + name + i) as TextBox).Text.Trim());
+                }
+            }
+            add("WPWD", txtWifiPWD.Text.Trim());
+
+            var sb = new System.Text.StringBuilder();
+            foreach (KeyValuePair<string, string> item in items)
+            {
+                // null: nothing to write (no report type or sensor chosen; Magic).
+                if (item.Value == null)
+                {
+                    continue;
+                }
+                if (bOnlyChanged && this.config != null)
+                {
+                    // Compared as _paintContol reads the property; a missing value counts as "".
+                    string strOld = this.config.GetType().GetProperty(item.Key).GetValue(this.config, null) as string;
+                    if (item.Key.StartsWith("LoRaAck") || item.Key.Equals("LoRaNBTrans"))
+                    {
+                        strOld = toHex(strOld);
+                    }
+                    if (item.Value.Equals(strOld ?? ""))
+                    {
+                        continue;
+                    }
+                }
+                int iPos = item.Key.LastIndexOf('_');
+                string key = iPos < 0 ? item.Key : item.Key.Substring(0, iPos) + "[" + item.Key.Substring(iPos + 1) + "]";
+                sb.Append("set ").Append(key).Append(' ').Append(item.Value).Append('\r');
+            }
+            return sb.ToString();
+        }
+
+        // 写入的配置另存一份到 data 目录，以 EUI 命名
+        private void seveCfgToFolder(string strEui, string strVal)
+        {
+            // Like the screenshots, an empty EUI gives no copy.
+            if (strEui == null || strEui.Length == 0)
+            {
+                return;
+            }
+            try
+            {
+                string fileName = Global.DataPath + strEui + ".txt";
+                FileHelper.CreateParentDir(fileName);
+                File.WriteAllText(fileName, strVal);
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.Message);
+            }
+        }
+
+        // 导出配置
+        private void btnExportCfg_Click(object sender, RoutedEventArgs e)
+        {
+            Microsoft.Win32.SaveFileDialog sfd = new Microsoft.Win32.SaveFileDialog();
+            sfd.Filter = "Config|*.txt|All|*.*";
+            sfd.FileName = txtDevEui.Text.Trim().ToUpper() + ".txt";
+            if (sfd.ShowDialog() == true)
+            {
+                try
+                {
+                    File.WriteAllText(sfd.FileName, getWaitWriteCfgString(false));
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
+            }
+        }
+
+        // 导入配置
+        private void btnImportCfg_Click(object sender, RoutedEventArgs e)
+        {
+            Microsoft.Win32.OpenFileDialog ofd = new Microsoft.Win32.OpenFileDialog();
+            ofd.Filter = "Config|*.txt|All|*.*";
+            if (ofd.ShowDialog() == true)
+            {
+                // The file fills the form only: this.config keeps what was read from the unit, so
+                // a later write sends the imported values that differ from it.
+                iEdge4.config.Config unitConfig = this.config;
+                try
+                {
+                    string strText = File.ReadAllText(ofd.FileName);
+                    this.config = null;
+                    _convertCfg(strText);
+                    if (this.config != null)
+                    {
+                        _clearControl();
+                        _paintContol();
+                    }
+                    else if (strText.Length > 0)
+                    {
+                        MessageBox.Show(languageShow.Msg_Content_Read_Error, languageShow.Msg_Title_Read);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
+                this.config = unitConfig;
             }
         }
         #endregion

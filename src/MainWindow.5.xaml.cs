@@ -11,6 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using iEdge4._0;
 using iEdge4.util;
+using iEdge4.Serial;
 
 namespace iEdge4
 {
@@ -167,7 +168,7 @@ namespace iEdge4
             public int iSleepTime;
 
             /// <summary>
-            /// Sends commands in a fixed order: no-confirm, then after 500 ms restart, optionally
+            /// After iSleepTime ms sends in a fixed order: no-confirm, after 500 ms restart, optionally
             /// safe mode 100 ms later, then the extra action, and after 5 s no-confirm again.
             /// </summary>
             public void Run()

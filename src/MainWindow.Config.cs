@@ -11,6 +11,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using iEdge4.FileTransmit;
+using iEdge4.Serial;
 
 namespace iEdge4
 {
@@ -784,11 +786,7 @@ namespace iEdge4
         {
             if (e != null)
             {
-                this.Dispatcher.Invoke(new Action(delegate
-                {
-                    string msg = "";
-                    var sbMsg = new StringBuilder();
-                }));
+                this.Dispatcher.Invoke(new Action(new ReceiveDisplayTask { context = new ReceiveContext { owner = this, e = e }, msg = "", sbMsg = new StringBuilder() }.Run));
             }
             // The data is passed to the protocol only during a file transfer. A null event
             // argument reaching this point would throw on e.ReceiveData.
@@ -812,11 +810,7 @@ namespace iEdge4
 
         private void sp_SendCompletedEvent(object sender, SendCompletedEventArgs e)
         {
-            this.Dispatcher.Invoke(new Action(delegate
-            {
-                string msg = "";
-                var sbMsg = new StringBuilder();
-            }));
+            this.Dispatcher.Invoke(new Action(new SendCompletedTask { owner = this, e = e }.Run));
         }
 
         private void sp_SendOverEvent(object sender, EventArgs e)
@@ -946,10 +940,7 @@ namespace iEdge4
             // In terminal mode nothing is appended here.
             if (HyperTerminalMode)
                 return;
-            this.Dispatcher.Invoke(new Action(delegate
-            {
-
-            }));
+            this.Dispatcher.Invoke(new Action(new LogAppendTask { owner = this, appendText = appendText }.Run));
         }
 
         #endregion
@@ -1140,14 +1131,7 @@ namespace iEdge4
             if (sendModeType != SendModeType.File)
             {
                 List<CSendParam> listSend = new List<CSendParam>();
-                if (strCmd == null)
-                {
-                    listSend = GetSendList();
-                }
-                else
-                {
-                    listSend = GetSendList(strCmd);
-                }
+                this.Dispatcher.Invoke(new Action(new SendCommandTask { owner = this, list = listSend, strCmd = strCmd }.Run));
 
                 if (listSend.Count <= 0)
                 {
@@ -1210,8 +1194,7 @@ namespace iEdge4
                     writeCfgToFile(strSendText);
                     WaiteSendFileName = Global.ConfigFileName;
                     startXModem("Cfg", 1);
-                    Thread.Sleep(1000);
-                    sendFile();
+                    sendFileLater(1000);
                     Trace.WriteLine(WaiteSendFileName);
                     rtuLog.AppendText("\r\n>>>>>>>>  Writing Config...  >>>>>>>>\r\n");
                     // A copy of the configuration is saved under the upper-cased DevEui.
@@ -1237,167 +1220,40 @@ namespace iEdge4
 
         }
 
+        /// <summary>
+        /// Sends the drivers of the chosen report type and sensors: DriverCollectTask picks them
+        /// on the UI thread (it reads the combos), a DriverSendTask thread sends each from
+        /// Global.DriverDownloadDriverPath, and SafeModeTask then sends safe mode and lists the
+        /// drivers not found. Called on RestartTask's worker thread.
+        /// </summary>
         private void exeWriteDrive()
         {
-            this.Dispatcher.Invoke(new Action(() =>
-                            {
-                                // Start times add up: each driver waits the base time plus the
-                                // previous driver's SleepTime, beginning with 3000 for the first.
-                                // For example, with a base of 2000 and SleepTimes of 4000 and
-                                // 1500, the waits are 5000 and 9000.
-                                int lastSleepTime = 3000;
-                                int allSleepTime = Global.DriverSendSleepTime;
+            DriverCollectTask collectTask = new DriverCollectTask { owner = this, list = new List<iEdge4._0.Sensor>(), hasDriver = new List<string>(), sbErroDriver = new StringBuilder() };
+            this.Dispatcher.Invoke(new Action(collectTask.Run));
 
-
-                                StringBuilder sbErroDriver = new StringBuilder();
-                                List<iEdge4._0.Sensor> listDriverName = getWriteDriverList(sbErroDriver);
-                                foreach (var item in listDriverName)
-                                {
-                                    string strDriverName = item.DriverName;
-                                    allSleepTime = allSleepTime + lastSleepTime;
-                                    lastSleepTime = item.SleepTime;
-
-                                    startXModem("Driver" + strDriverName, allSleepTime);
-                                    int iSleepTwo = allSleepTime + 500;
-
-
-                                    // Each driver runs on its own background thread. The start
-                                    // times computed above, not a join, keep the transfers in
-                                    // order.
-                                    Thread thrd = new Thread(() =>
-                                     {
-                                             try
-                                             {
-
-                                                 String FileName = Global.BasePath + @"\bin\driver\" + Constant.DRIVER_BIN_VERSION + @"\" + strDriverName;
-
-                                                 Thread.Sleep(allSleepTime);
-                                                 WaiteSendFileName = FileName;
-                                                 sendFile();
-                                                 rtuLog.AppendText("\r\n>>>>>>>>  Writing Driver...  >>>>>>>>\r\n" + strDriverName);
-
-                                                 Thread.Sleep(iSleepTwo);
-                                             }
-                                             catch (Exception)
-                                             {
-                                                 Trace.WriteLine(strDriverName + " error!!!");
-
-                                                 // These controls are changed from a worker thread
-                                                 // without Dispatcher.Invoke, so WPF throws here and
-                                                 // the exception escapes this catch.
-                                                 bSendingSuccess = false;
-
-                                                 isDownCmd.IsChecked = false;
-                                                 btnWriteEndFlag.IsChecked = false;
-                                             }
-                                         }) { IsBackground = true, Name = "sendDriverThread" + strDriverName };
-
-                                    thrd.Start();
-                                }
-
-                                // Waits for the transfers to finish, then lists the drivers that
-                                // were not matched.
-                                Thread client = new Thread(delegate ()
-                                {
-                                    checkSendingState();
-
-                                    //全部发送完成后打印没有发送成功的驱动
-                                    if (sbErroDriver.Length > 0)
-                                    {
-                                        var strInfo = languageShow.Msg_Content_Missing_File + ":\r\n" + sbErroDriver.ToString();
-                                        rtuLog.Dispatcher.Invoke(new Action(delegate
-                                        {
-                                            rtuLog.AppendText("\r\n>>>>>>>>>>>>>>>>>\r\n" + strInfo + "\r\n");
-                                        })); 
-
-                                    }
-                                });
-                                client.Start();
-
-                            }));//end
-
-
-        }
-
-        /// <summary>
-        /// Chooses drivers in two steps: first through sensors that match the configuration data,
-        /// then through library names that the configuration requires. A driver name is added only
-        /// once.
-        /// </summary>
-        private List<iEdge4._0.Sensor> getWriteDriverList(StringBuilder sbErroDriver)
-        {
-            List<iEdge4._0.Sensor> list = new List<iEdge4._0.Sensor>();
-            List<string> hasDriver = new List<string>();
-            this.Dispatcher.Invoke(new Action(() =>
+            // Start times add up: each driver waits the base time plus the previous driver's
+            // SleepTime, beginning with 3000 for the first. For example, with a base of 2000 and
+            // SleepTimes of 4000 and 1500, the waits are 5000 and 9000.
+            int lastSleepTime = 3000;
+            int allSleepTime = Global.DriverSendSleepTime;
+            SafeModeTask safeModeTask = new SafeModeTask { owner = this, sb = collectTask.sbErroDriver };
+            foreach (iEdge4._0.Sensor item in collectTask.list)
             {
-                if (config != null)
-                {
-                    if (config.DriverData != null && config.DriverData.Length > 0)
-                    {
-                        {
-                            //获取传感器列表
+                allSleepTime = allSleepTime + lastSleepTime;
+                lastSleepTime = item.SleepTime;
 
+                startXModem("Driver" + item.DriverName, allSleepTime);
+                // Each driver runs on its own background thread, its file 500 ms after its "xupg".
+                // The start times computed above, not a join, keep the transfers in order.
+                DriverSendTask sendTask = new DriverSendTask { safeModeTask = safeModeTask, strDriverName = item.DriverName, iSleepTwo = allSleepTime + 500 };
+                new Thread(sendTask.Run) { IsBackground = true, Name = "sendDriverThread" + item.DriverName }.Start();
+            }
 
-                            List<iEdge4._0.SensorType> listSensorType = getSensorTypeList();
-                            foreach (iEdge4._0.SensorType item in listSensorType)
-                            {
-                                if (item == null) continue;
-
-                                List<iEdge4._0.Sensor> listSensor = item.Child;
-                                if (listSensor != null) //列表中是否有当前传感器类型，如果没有继续向下
-                                {
-                                    foreach (iEdge4._0.Sensor sensor in listSensor)
-                                    {
-                                        if (sensor.DriverName != null && sensor.DriverName.Trim().Length > 0)
-                                        {
-                                            lock (config.DriverData)
-                                            {
-                                                var result = checkSensorIDAndNeedSaveDrive(config.DriverData, sensor);
-                                                if (result)
-                                                {
-                                                    if (!hasDriver.Contains(sensor.DriverName.Trim()))
-                                                    {
-                                                        hasDriver.Add(sensor.DriverName.Trim());
-                                                        list.Add(sensor);
-                                                    }
-                                                }
-                                            }
-
-
-                                        }
-                                    }
-
-                                }
-                            }
-
-                        }
-                        // This relies on getDriversHash having filled m_drivers_hash earlier;
-                        // otherwise this line throws.
-                        foreach (string driverName in m_drivers_hash.Keys)
-                        {
-                            if (hasDriver.Contains(driverName)) continue;
-
-                            var result = checkDriverNeedSaveByConfigDriverLib(config.DriverData, driverName);
-                            if (result)
-                            {
-                                iEdge4._0.Sensor tmpSensor = new iEdge4._0.Sensor();
-                                tmpSensor.DriverName = driverName;
-                                hasDriver.Add(driverName);
-                                list.Add(tmpSensor);
-                            }
-                        }
-                        // Aggregate without a seed throws on an empty sequence, which happens when
-                        // every known driver was matched.
-                        sbErroDriver.Append(getLowerCaseString(m_drivers_hash.Keys.OfType<string>().Where(item => !hasDriver.Contains(item)).Aggregate((str, item) => { return str + "\r\n" + item; })));
-                    }
-                }
-
-            }));
-            Trace.WriteLine("待烧录的驱动个数：" + list.Count + " " + hasDriver.ToString());
-
-            return list;
+            // Safe mode follows the last driver's SleepTime plus 2 s.
+            safeModeTask.lastSleepTime = lastSleepTime;
+            safeModeTask.allSleepTime = allSleepTime;
+            new Thread(safeModeTask.Run).Start();
         }
-
 
 
 
@@ -1407,7 +1263,8 @@ namespace iEdge4
 
         /// <summary>
         /// The transfer mode is always set to YMODEM, so the XMODEM branch never runs. An existing
-        /// protocol object of the right type is reused, and only its timeout changes.
+        /// protocol object of the right type is reused, and only its timeout changes. "xupg" goes
+        /// out lTime ms later (UpgradeCommandTask); sendFile must follow it by 500 ms or more.
         /// </summary>
         private void startXModem(string strName, int lTime)
         {
@@ -1415,43 +1272,48 @@ namespace iEdge4
             {
                 CreateLogFile(strName);
 
-                FileTransWorkStep = FileTransmitWorkStep.Idle;
                 this.Stop();
+                FileTransWorkStep = FileTransmitWorkStep.Upgrade;
 
                 BufSend = 0;
                 sendData = null;
 
-                this._FileTransMode = FileTransmitMode.YMODEM;
+                this._FileTransMode = FileTransmitMode.Ymodem;
 
                 this.sendModeType = SendModeType.File;
                 switch (_FileTransMode)
                 {
-                    case FileTransmitMode.XMODEM:
+                    case FileTransmitMode.Xmodem:
                         if (FileTransProtocol == null || FileTransProtocol.GetType() != typeof(XModem))
                         {
                             FileTransProtocol = new XModem()
                             {
                                 SendCompleted = XModem_SendCompleted,
-                                SendData = XModem_SendData
+                                SendData = XModem_SendData,
+                                ReSend = XModem_ReSend,
+                                ReTryMax = this.ReTryMax
                             };
                         }
                         FileTransProtocol.TimeOut = lTime;
                         break;
 
-                    case FileTransmitMode.YMODEM:
-                    case FileTransmitMode.YMODEM_G:
+                    case FileTransmitMode.Ymodem:
+                    case FileTransmitMode.Ymodem_1K:
                         if (FileTransProtocol == null || FileTransProtocol.GetType() != typeof(YModem))
                         {
                             FileTransProtocol = new YModem()
                             {
                                 SendCompleted = XModem_SendCompleted,
-                                SendData = XModem_SendData
+                                SendData = XModem_SendData,
+                                ReSend = XModem_ReSend,
+                                ReTryMax = this.ReTryMax
                             };
                         }
 
                         FileTransProtocol.TimeOut = lTime;
                         break;
                 }
+                new UpgradeCommandTask { owner = this, strName = strName, lTime = lTime }.Start();
             })); 
 
         }

@@ -22,7 +22,9 @@ namespace iEdge4.FileTransmit
             // With a null packet, Packet stays null and PacketLen stays 0.
             if (packet != null)
             {
-                if (!(packet.Length > packetLen))
+                // A partly filled buffer gives its first packetLen bytes; a packetLen beyond the
+                // buffer leaves PacketLen 0.
+                if (!(packet.Length < packetLen))
                 {
                     this._PacketLen = packetLen;
                 }
