@@ -24,8 +24,6 @@ namespace iEdge4.Serial
 
         public CSendParam(SendParamFormat format, SendParamMode mode, int delayTime, string data)
         {
-            Format = format;
-            Mode = mode;
             DelayTime = delayTime;
             ASCIIString = data;
             _Data = Global.Encode.GetBytes(data);
@@ -33,17 +31,12 @@ namespace iEdge4.Serial
         }
 
         /// <summary>
-        /// 发送列表中的第 index 条（从 1 起），ASCII，紧接上一条发送。
+        /// 发送列表中的第 index 条（从 1 起，只用于编号），ASCII，紧接上一条发送。
         /// </summary>
         public CSendParam(int index, string data)
             : this(SendParamFormat.ASCII, SendParamMode.SendAfterLastSend, 0, data)
         {
-            Index = index;
         }
-
-        public int Index { get; private set; }
-        public SendParamFormat Format { get; private set; }
-        public SendParamMode Mode { get; private set; }
 
         /// <summary>发送前的延时（毫秒）</summary>
         public int DelayTime { get; private set; }
