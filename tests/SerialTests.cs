@@ -12,6 +12,7 @@ namespace iEdge4.Tests
     /// <summary>
     /// CSerialDebug as MainWindow opens it, over a pty pair with the test playing the unit.
     /// </summary>
+    [Collection("Global.receiveReadMode")]
     public class SerialTests
     {
         private static CSerialDebug Start(PseudoTerminalPair pair)

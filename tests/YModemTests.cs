@@ -6,59 +6,39 @@ using System.IO.Ports;
 using System.Linq;
 using System.Threading;
 using iEdge4.FileTransmit;
+using iEdge4.Serial;
 using Xunit;
 
 namespace iEdge4.Tests
 {
+    [Collection("Global.receiveReadMode")]
     public class YModemTests
     {
         private const byte ACK = 0x06, NAK = 0x15, CAN = 0x18, C = 0x43;
 
         /// <summary>
         /// The sender joined to the program's end as the window joins it: SendData writes to the
-        /// port, the bytes read from the port go to ReceivedFromUart.
+        /// port, and CSerialDebug, reading bytes as "xupg" leaves it, hands them to ReceivedFromUart.
         /// </summary>
         private sealed class Link : IDisposable
         {
             public readonly YModem Sender;
             public XmodemMessageType? Result;
             public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
-            private readonly SerialPort port;
-            private volatile bool open = true;
+            private readonly CSerialDebug sp;
 
             public Link(string portPath)
             {
-                port = new SerialPort(portPath, 115200);
-                port.Open();
+                Global.receiveReadMode = Global.ReceiveReadMode.ReadByByte;
+                sp = new CSerialDebug(new SerialPort(portPath, 115200) { Encoding = Global.Encode }) { ReceiveTimeOut = 10 };
                 Sender = new YModem
                 {
-                    SendData = data => port.Write(data, 0, data.Length),
+                    SendData = data => sp.serialPort.Write(data, 0, data.Length),
                     SendCompleted = result => { Result = result; Done.Set(); },
                     TimeOut = 1,
                 };
-                new Thread(() =>
-                {
-                    byte[] buffer = new byte[4096];
-                    while (open)
-                    {
-                        try
-                        {
-                            int n = port.BytesToRead > 0 ? port.Read(buffer, 0, buffer.Length) : 0;
-                            if (n > 0)
-                            {
-                                Sender.ReceivedFromUart(buffer.Take(n).ToArray());
-                            }
-                            else
-                            {
-                                Thread.Sleep(1);
-                            }
-                        }
-                        catch (Exception)
-                        {
-                            return;
-                        }
-                    }
-                }) { IsBackground = true }.Start();
+                sp.ReceivedEvent += (s, e) => Sender.ReceivedFromUart(e.ReceiveData);
+                sp.Start();
             }
 
             public XmodemMessageType? Wait(int ms)
@@ -70,8 +50,7 @@ namespace iEdge4.Tests
             public void Dispose()
             {
                 Sender.Stop();
-                open = false;
-                port.Close();
+                sp.Stop();
             }
         }
 
