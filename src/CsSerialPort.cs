@@ -148,7 +148,7 @@ public class CsSerialPort
     {
         try
         {
-            // Refuses to open twice. CloseSerialPort must clear the field first.
+            // Refuses to open twice. CloseSerialPort clears the field, and so does a failed open.
             if (SPserialPort != null)
             {
                 return false;
@@ -180,6 +180,7 @@ public class CsSerialPort
         catch (Exception exp)
         {
             Debug.WriteLine(exp.Message);
+            SPserialPort = null;
             return false;
         }
     }

@@ -93,9 +93,16 @@ namespace iEdge4.Tests
         }
 
         [Fact]
-        public void BadBaudTextGivesFalse()
+        public void FailedOpenGivesFalseAndALaterOpenWorks()
         {
-            Assert.False(new CsSerialPort().OpenSerialPort(Parm("/dev/null", CsSerialPort.ReceType.String, "fast")));
+            using (PseudoTerminalPair pair = new PseudoTerminalPair())
+            {
+                CsSerialPort port = new CsSerialPort();
+                Assert.False(port.OpenSerialPort(Parm(pair.PortPath, CsSerialPort.ReceType.String, "fast")));
+                Assert.False(port.CloseSerialPort());
+                Assert.True(port.OpenSerialPort(Parm(pair.PortPath, CsSerialPort.ReceType.String, "115200")));
+                Assert.True(port.CloseSerialPort());
+            }
         }
     }
 }
