@@ -552,6 +552,7 @@ namespace iEdge4
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 

@@ -8,6 +8,7 @@ using System.IO.Ports;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -129,9 +130,21 @@ namespace iEdge4
                 // This copies whatever is on screen in that rectangle. Any window lying over this
                 // one appears in the image.
                 g.CopyFromScreen(px, py, 0, 0, bmp.Size);
-                return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bmp.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                // The BitmapSource holds its own copy, so the GDI bitmap is released at once.
+                IntPtr hBitmap = bmp.GetHbitmap();
+                try
+                {
+                    return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
             }
         }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>获取当前窗体截图</summary>
         private BitmapSource GetCapture()
@@ -662,9 +675,9 @@ namespace iEdge4
                 // example, "set Cycle[0] 60\r" becomes "\"Cycle_0\":\"60\",".
                 strCFG = strCFG.Replace("set ", "\"");
                 strCFG = strCFG.Replace("\r", "\",");
-                // Every remaining space becomes the key/value separator. This assumes exactly one
-                // space per line, between the key and the value.
-                strCFG = strCFG.Replace(" ", "\":\"");
+                // The first space of each line separates the key from the value; later spaces
+                // belong to the value, e.g. a Wi-Fi name "my net".
+                strCFG = Regex.Replace(strCFG, "(^|\",\\s*)(\"[^\" ]*) ", "$1$2\":\"");
 
                 // Indexed keys like Cycle[0] become Cycle_0, which matches the Config property
                 // names read by reflection.

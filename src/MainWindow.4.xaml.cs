@@ -57,7 +57,10 @@ namespace iEdge4 {
 
             } catch (Exception e) {
                 Console.WriteLine(e.ToString());
-
+                // 下载失败：目录日期改回前一天，下次启动重新下载
+                if (Directory.Exists(Global.DriverDownloadDriverPath)) {
+                    Directory.SetCreationTime(Global.DriverDownloadDriverPath, DateTime.Now.AddDays(-1));
+                }
             }
         }
 
@@ -107,7 +110,10 @@ namespace iEdge4 {
                 }
             } catch (Exception e) {
                 Console.WriteLine(e.ToString());
-
+                // 下载失败：目录日期改回前一天，下次启动重新下载
+                if (Directory.Exists(Global.DriverDownloadConfigPath)) {
+                    Directory.SetCreationTime(Global.DriverDownloadConfigPath, DateTime.Now.AddDays(-1));
+                }
             }
         }
         #endregion
@@ -119,8 +125,10 @@ namespace iEdge4 {
         private bool isConnection(bool isShowMsg) {
             bool flag = false;
             try {
-                Ping ping = new Ping();
-                PingReply pingReply = ping.Send(Global.RemoteBase);
+                PingReply pingReply;
+                using (Ping ping = new Ping()) {
+                    pingReply = ping.Send(Global.RemoteBase);
+                }
                 if (pingReply.Status != IPStatus.Success) {
                     flag = false;
                     Console.WriteLine("未联网");

@@ -478,11 +478,10 @@ namespace iEdge4
                     filter.parent = this;
                     List<ReportType> reportTypes = owner.getReportTypeList();
                     ComboBoxItem item = (ComboBoxItem)owner.comboCommunication.SelectedItem;
-                    if (item == null) return;
-                    filter.strVal = item.Tag.ToString();
+                    // With no communication item chosen only the sensor drivers below are collected.
+                    filter.strVal = item == null ? null : item.Tag.ToString();
                     // Only the first report type whose ID matches the selected Tag is used.
-                    if (filter.strVal == null) return;
-                    List<ReportType> matched = reportTypes.Where(filter.Matches).ToList();
+                    List<ReportType> matched = filter.strVal == null ? null : reportTypes.Where(filter.Matches).ToList();
                     if (matched != null && matched.Count > 0)
                     {
                         ReportType reportType = matched[0];

@@ -162,8 +162,8 @@ namespace iEdge4
 
         /// <summary>
         /// The first call builds the Name-to-ID table and then calls itself once so the lookup goes
-        /// through the table. A name missing from the table gives a null value, and ToString() on
-        /// that null throws here; the reverse lookup below guards against this case.
+        /// through the table. A name missing from the table gives an empty string, as in the
+        /// reverse lookup below.
         /// </summary>
         private string getReportTypeByDes(string strReportDes)
         {
@@ -192,7 +192,7 @@ namespace iEdge4
                 }
                 else
                 {
-                    result = m_hashReprotDesToReportType[strReportDes].ToString();
+                    result = m_hashReprotDesToReportType[strReportDes] == null ? "" : m_hashReprotDesToReportType[strReportDes].ToString();
                 }
             }
             return result;
@@ -463,8 +463,8 @@ namespace iEdge4
                 }
 
                 #region serialport对象创建
-                // The display thread starts before the port name is checked, so an invalid
-                // selection still leaves that thread running with IsStart set to true.
+                // The display thread starts before the port name is checked; a failed open ends it
+                // again in the finally block below.
                 changeReceiveModeToReadByLine();
 
                 //初始化标志位
@@ -543,6 +543,13 @@ namespace iEdge4
             }
             finally
             {
+                // A failed open ends the display thread and drops the helper, so the next open
+                // starts afresh.
+                if (serialPort == null || !serialPort.IsOpen)
+                {
+                    IsStart = false;
+                    sp = null;
+                }
                 // The UI state is taken from the real IsOpen value, so a failed open leaves the
                 // controls in the closed state.
                 if (serialPort != null)
@@ -662,16 +669,31 @@ namespace iEdge4
             }
             finally
             {
-                // Unlike _openSerial, this marks the port open whenever a SerialPort object
-                // exists, even if opening failed.
+                // As in _openSerial, a failed open ends the display thread and drops the helper,
+                // and the controls follow the real IsOpen value.
+                if (serialPort == null || !serialPort.IsOpen)
+                {
+                    IsStart = false;
+                    sp = null;
+                }
                 if (serialPort != null)
                 {
+                    if (serialPort.IsOpen)
+                    {
+                        this.bOpen = true;
 
-                    this.bOpen = true;
-
-                    btnOpen.Content = (bIsChinese) ? "关闭串口" : "Close";
-                    comboPort.IsEnabled = false;
-                    UpdatalabText();
+                        btnOpen.Content = (bIsChinese) ? "关闭串口" : "Close";
+                        comboPort.IsEnabled = false;
+                        UpdatalabText();
+                    }
+                    else
+                    {
+                        this.bOpen = false;
+                        btnOpen.Content = (bIsChinese) ? "打开串口" : "Open";
+                        comboPort.IsEnabled = true;
+                        UpdatalabText();
+                        SetSendEnable(false);
+                    }
                     _initControlStateAfterSerialChanged();
                 }
             }
@@ -857,7 +879,9 @@ namespace iEdge4
             StringBuilder receiveBuf = new StringBuilder();
             StringBuilder sendBuf = new StringBuilder();
             SerialStreamContent dat=null;
-            while (IsStart)
+            // A thread replaced by a newer one (a reopen) ends at once, even while IsStart is
+            // true again, so only one thread drains the queue and updates the counters.
+            while (IsStart && dataStreamDisplayThread == Thread.CurrentThread)
             {
                 dat = null;
                 // The queue is shared with the producers, so it is always locked before Dequeue.
