@@ -29,7 +29,7 @@ namespace iEdge4
         public static String TXT_NAME_MINUTE = "txtSensorMinute";
         public static String TXT_NAME_SECOND = "txtSensorSecond";
 
-        /// <summary>串口按钮的标题, the captions Button_Click_2 compares</summary>
+        /// <summary>串口按钮的标题, the captions btnOpen_Click compares</summary>
         public static String NAME_OPEN_SERIAL = "打开串口";
         public static String NAME_CLOSE_SERIAL = "关闭串口";
     }

@@ -88,7 +88,7 @@ public class CsSerialPort
     /// Any exception is only written to debug output, so a failed read drops that data without
     /// notice.
     /// </summary>
-    private void SerialPortReceDataClick(object sender, SerialDataReceivedEventArgs e)
+    private void SerialPortDataReceived(object sender, SerialDataReceivedEventArgs e)
     {
         try
         {
@@ -173,7 +173,7 @@ public class CsSerialPort
             m_nByteCnt = parm.nByteCnt;
 
             // Attached before Open so no data arriving right after opening is missed.
-            SPserialPort.DataReceived += new SerialDataReceivedEventHandler(SerialPortReceDataClick);
+            SPserialPort.DataReceived += new SerialDataReceivedEventHandler(SerialPortDataReceived);
             SPserialPort.Open();
             return true;
         }

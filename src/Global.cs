@@ -72,7 +72,7 @@ namespace iEdge4
 
         #region ############Json字段设置###########
 
-        public static string Resouce = "iEdge4._0.Properties.Resources";
+        public static string Resource = "iEdge4._0.Properties.Resources";
 
         //Json字段
         public static String Json_Chinese = "Chinese";

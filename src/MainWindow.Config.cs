@@ -20,13 +20,13 @@ namespace iEdge4
     {
         private void _paint_sensor_type(object Type, object PID, ComboBox comboDriveType,ComboBox comboSensor)
         {
-            string Strsn = PID == null ? null : PID.ToString();
+            string strPID = PID == null ? null : PID.ToString();
             if (Type != null && comboDriveType != null && comboDriveType.Items != null) //更新设备类型下拉框
             {
                 // A null folder ID means the sensor ID has no entry in m_hashSensorTypeToFolderId,
                 // and that table is filled only by getSensorTypeList, so neither combo box changes
                 // until that list has loaded.
-                string folderId = getSensorFolderIdByPID(Strsn);
+                string folderId = getSensorFolderIdByPID(strPID);
                 if (folderId != null)
                 {
                     foreach (iEdge4._0.SensorType item in comboDriveType.Items)
@@ -55,7 +55,7 @@ namespace iEdge4
                             {
                                 if (item == null) continue;
 
-                                // PID is compared here as the original object, not as Strsn, so
+                                // PID is compared here as the original object, not as strPID, so
                                 // Equals succeeds only when the ID and PID have the same runtime
                                 // type and value.
                                 if (item.ID.Equals(PID))
@@ -170,9 +170,9 @@ namespace iEdge4
             string result = "";
             if (strReportDes != null && strReportDes.Length > 0)
             {
-                if (m_hashReprotDesToReportType == null)
+                if (m_hashReportDesToReportType == null)
                 {
-                    m_hashReprotDesToReportType = new System.Collections.Hashtable();
+                    m_hashReportDesToReportType = new System.Collections.Hashtable();
                     List<iEdge4._0.ReportType> listReportType = getReportTypeList();
                     if (listReportType != null)
                     {
@@ -182,7 +182,7 @@ namespace iEdge4
                             // Hashtable.Add throws on a duplicate Name, and the exception leaves
                             // the table only partly filled but not null, so later lookups never
                             // rebuild it.
-                            m_hashReprotDesToReportType.Add(item.Name, item.ID);
+                            m_hashReportDesToReportType.Add(item.Name, item.ID);
                         }
                     }
                     // If the list failed to load, the table stays empty but not null, so the
@@ -192,7 +192,7 @@ namespace iEdge4
                 }
                 else
                 {
-                    result = m_hashReprotDesToReportType[strReportDes] == null ? "" : m_hashReprotDesToReportType[strReportDes].ToString();
+                    result = m_hashReportDesToReportType[strReportDes] == null ? "" : m_hashReportDesToReportType[strReportDes].ToString();
                 }
             }
             return result;
@@ -203,16 +203,16 @@ namespace iEdge4
             string result = "";
             if (strReport != null && strReport.Length > 0)
             {
-                if (m_hashReprotTypeToReportDes == null)
+                if (m_hashReportTypeToReportDes == null)
                 {
-                    m_hashReprotTypeToReportDes = new System.Collections.Hashtable();
+                    m_hashReportTypeToReportDes = new System.Collections.Hashtable();
                     List<iEdge4._0.ReportType> listReportType = getReportTypeList();
                     if (listReportType != null)
                     {
                         foreach (iEdge4._0.ReportType item in listReportType)
                         {
 
-                            m_hashReprotTypeToReportDes.Add(item.ID, item.Name);
+                            m_hashReportTypeToReportDes.Add(item.ID, item.Name);
                         }
                     }
                     // Same lazy-build-and-recurse pattern as getReportTypeByDes; here an ID with
@@ -221,7 +221,7 @@ namespace iEdge4
                 }
                 else
                 {
-                    result = m_hashReprotTypeToReportDes[strReport] == null ? "" : m_hashReprotTypeToReportDes[strReport].ToString();
+                    result = m_hashReportTypeToReportDes[strReport] == null ? "" : m_hashReportTypeToReportDes[strReport].ToString();
                 }
 
             }
@@ -353,10 +353,10 @@ namespace iEdge4
             if (m_drivers_hash == null)
             {
                 m_drivers_hash = new System.Collections.Hashtable();
-                List<iEdge4._0.SensorType> listReportType = getSensorTypeList();
-                if (listReportType != null)
+                List<iEdge4._0.SensorType> listSensorType = getSensorTypeList();
+                if (listSensorType != null)
                 {
-                    foreach (iEdge4._0.SensorType item in listReportType)
+                    foreach (iEdge4._0.SensorType item in listSensorType)
                     {
                         if (item == null) continue;
 
@@ -436,7 +436,7 @@ namespace iEdge4
             }
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void btnOpen_Click(object sender, RoutedEventArgs e)
         {            
             var text = btnOpen.Content.ToString();
                     // The current action is decided from the button caption, so the caption must
@@ -560,7 +560,7 @@ namespace iEdge4
 
                         btnOpen.Content = (bIsChinese) ? "关闭串口" : "Close";
                         comboPort.IsEnabled = false;
-                        UpdatalabText();
+                        UpdateStatusText();
                     }
                     else
                     {
@@ -568,7 +568,7 @@ namespace iEdge4
                         this.bOpen = false;
                         btnOpen.Content = (bIsChinese) ? "打开串口" : "Open";
                         comboPort.IsEnabled = true;
-                        UpdatalabText();
+                        UpdateStatusText();
                         SetSendEnable(false);
                     }
                     _initControlStateAfterSerialChanged();
@@ -684,14 +684,14 @@ namespace iEdge4
 
                         btnOpen.Content = (bIsChinese) ? "关闭串口" : "Close";
                         comboPort.IsEnabled = false;
-                        UpdatalabText();
+                        UpdateStatusText();
                     }
                     else
                     {
                         this.bOpen = false;
                         btnOpen.Content = (bIsChinese) ? "打开串口" : "Open";
                         comboPort.IsEnabled = true;
-                        UpdatalabText();
+                        UpdateStatusText();
                         SetSendEnable(false);
                     }
                     _initControlStateAfterSerialChanged();
@@ -748,14 +748,14 @@ namespace iEdge4
 
                         btnOpen.Content = (bIsChinese) ? "关闭串口" : "Close";
                         comboPort.IsEnabled = false;
-                        UpdatalabText();
+                        UpdateStatusText();
                     }
                     else
                     {
                         this.bOpen = false;
                         btnOpen.Content = (bIsChinese) ? "打开串口" : "Open";
                         comboPort.IsEnabled = true;
-                        UpdatalabText();
+                        UpdateStatusText();
                         SetSendEnable(false);
                     }
                     _initControlStateAfterSerialChanged();
@@ -772,7 +772,7 @@ namespace iEdge4
 
         }
 
-        private void UpdatalabText()
+        private void UpdateStatusText()
         {
             string strValue;
             if (serialPort != null && serialPort.IsOpen)//打开串口
@@ -1042,7 +1042,7 @@ namespace iEdge4
                             //load转换的到config对象并处理
                             _convertCfg(strCFG);
 
-                            _paintContol();
+                            _paintControl();
                         }));
                     }
                 }
@@ -1120,26 +1120,26 @@ namespace iEdge4
 
         private void btnSendCmd_Click(object sender, RoutedEventArgs e)
         {
-            sent();
+            send();
         }
 
         private void txtCmd_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Return)
             {
-                sent();
+                send();
                 e.Handled = true;
             }
 
 
         }
 
-        private void sent()
+        private void send()
         {
-            sent(null);
+            send(null);
         }
 
-        private void sent(string strCmd)
+        private void send(string strCmd)
         {
             if (serialPort == null || !serialPort.IsOpen)
             {
@@ -1189,7 +1189,7 @@ namespace iEdge4
             // collected.
             bLoadCfg = true;
             _clearControl();
-            sent(Constant.CMD_READ_CONFIG);
+            send(Constant.CMD_READ_CONFIG);
 
         }
 
@@ -1216,13 +1216,13 @@ namespace iEdge4
                 if (strSendText.Length > 0)
                 {
                     writeCfgToFile(strSendText);
-                    WaiteSendFileName = Global.ConfigFileName;
+                    WaitSendFileName = Global.ConfigFileName;
                     startXModem("Cfg", 1);
                     sendFileLater(1000);
-                    Trace.WriteLine(WaiteSendFileName);
+                    Trace.WriteLine(WaitSendFileName);
                     rtuLog.AppendText("\r\n>>>>>>>>  Writing Config...  >>>>>>>>\r\n");
                     // A copy of the configuration is saved under the upper-cased DevEui.
-                    seveCfgToFolder(txtDevEui.Text.Trim().ToUpper(), strSendText);
+                    saveCfgToFolder(txtDevEui.Text.Trim().ToUpper(), strSendText);
 
                     //自动升级驱动
                     if (chkAutoSaveDriver.IsChecked == true)
@@ -1252,7 +1252,7 @@ namespace iEdge4
         /// </summary>
         private void exeWriteDrive()
         {
-            DriverCollectTask collectTask = new DriverCollectTask { owner = this, list = new List<iEdge4._0.Sensor>(), hasDriver = new List<string>(), sbErroDriver = new StringBuilder() };
+            DriverCollectTask collectTask = new DriverCollectTask { owner = this, list = new List<iEdge4._0.Sensor>(), hasDriver = new List<string>(), sbErrorDriver = new StringBuilder() };
             this.Dispatcher.Invoke(new Action(collectTask.Run));
 
             // Start times add up: each driver waits the base time plus the previous driver's
@@ -1260,7 +1260,7 @@ namespace iEdge4
             // SleepTimes of 4000 and 1500, the waits are 5000 and 9000.
             int lastSleepTime = 3000;
             int allSleepTime = Global.DriverSendSleepTime;
-            SafeModeTask safeModeTask = new SafeModeTask { owner = this, sb = collectTask.sbErroDriver };
+            SafeModeTask safeModeTask = new SafeModeTask { owner = this, sb = collectTask.sbErrorDriver };
             foreach (iEdge4._0.Sensor item in collectTask.list)
             {
                 allSleepTime = allSleepTime + lastSleepTime;
@@ -1269,7 +1269,7 @@ namespace iEdge4
                 startXModem("Driver" + item.DriverName, allSleepTime);
                 // Each driver runs on its own background thread, its file 500 ms after its "xupg".
                 // The start times computed above, not a join, keep the transfers in order.
-                DriverSendTask sendTask = new DriverSendTask { safeModeTask = safeModeTask, strDriverName = item.DriverName, iSleepTwo = allSleepTime + 500 };
+                DriverSendTask sendTask = new DriverSendTask { safeModeTask = safeModeTask, strDriverName = item.DriverName, iSleepTime = allSleepTime + 500 };
                 new Thread(sendTask.Run) { IsBackground = true, Name = "sendDriverThread" + item.DriverName }.Start();
             }
 

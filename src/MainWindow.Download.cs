@@ -20,23 +20,23 @@ namespace iEdge4 {
     public partial class MainWindow : Window {
 
         #region 下载驱动和配置
-        private void dowloadDriver() {
+        private void downloadDriver() {
             try {
                 //当天已经下载就退出
-                bool isDowload = true;
+                bool isDownload = true;
                 String DriverRootPath = Global.DriverDownloadDriverPath ?? "";
                 DirectoryInfo rootDir = new DirectoryInfo(DriverRootPath);
                 if (rootDir != null && rootDir.Exists) {
-                    DateTime driverDir = rootDir.CreationTime;
+                    DateTime driverCreateTime = rootDir.CreationTime;
                     DateTime nowTime = System.DateTime.Now;
-                    String driverDirDateStr = driverDir.ToShortDateString().ToString();
-                    String driverNowDateStr = nowTime.ToShortDateString().ToString();
+                    String driverDirDateStr = driverCreateTime.ToShortDateString();
+                    String driverNowDateStr = nowTime.ToShortDateString();
                     //日期相同，driver 目录创建日期和现在日期一样。不需要下载
                     if (driverDirDateStr.Equals(driverNowDateStr)) {
-                        isDowload = false;
+                        isDownload = false;
                     }
                 }
-                if (isDowload) {
+                if (isDownload) {
                     FileHelper.DeleteDir(DriverRootPath, true);
                     Hashtable hash = getDriversHash();
                     foreach (String driverKey in hash.Keys) {
@@ -76,10 +76,10 @@ namespace iEdge4 {
             return true;
         }
 
-        private void dowloadConfig() {
+        private void downloadConfig() {
             try {
                 //判断配置目录创建时间是否在1小时之内，是，跳过
-                bool isDowload = true;
+                bool isDownload = true;
                 String ConfigRootPath = Global.DriverDownloadConfigPath ?? "";
                 DirectoryInfo rootDir = new DirectoryInfo(ConfigRootPath);
                 if (rootDir != null && rootDir.Exists) {
@@ -88,10 +88,10 @@ namespace iEdge4 {
 
                     configCreateTime = configCreateTime.AddHours(1);
                     if (configCreateTime.CompareTo(nowTime) > 0) {
-                        isDowload = false;
+                        isDownload = false;
                     }
                 }
-                if (isDowload) {
+                if (isDownload) {
                     FileHelper.DeleteDir(ConfigRootPath, true);
                     Hashtable configList = new Hashtable();
                     configList.Add("SensorList.json", "");

@@ -52,7 +52,7 @@ namespace iEdge4
                 MessageBox.Show(languageShow.Msg_Content_Select_Send_File, languageShow.Msg_Title_Send);
                 return;
             }
-            WaiteSendFileName = txtFile.Text;
+            WaitSendFileName = txtFile.Text;
             startXModem("File", 1);
             sendFileLater(1000);
         }
@@ -73,23 +73,23 @@ namespace iEdge4
         }
 
         /// <summary>
-        /// 以 FileTransProtocol 发送 WaiteSendFileName, 在 startXModem 之后 500 ms 以上调用 ("xupg"
+        /// 以 FileTransProtocol 发送 WaitSendFileName, 在 startXModem 之后 500 ms 以上调用 ("xupg"
         /// 须先到设备)。协议在自己的线程上按需逐包读取文件, 这里不等发送结束。
         /// </summary>
         private void sendFile()
         {
             try
             {
-                // "xupg" 的 sent() 已把它置回 Normal, 收到的字节要再交给协议
+                // "xupg" 的 send() 已把它置回 Normal, 收到的字节要再交给协议
                 sendModeType = SendModeType.File;
                 FileTransWorkStep = FileTransmitWorkStep.Transmit;
                 fileIndex = 0;
                 packetNo = 0;
                 PacketBuff = new byte[PacketLen];
                 startTime = DateTime.Now;
-                long fileSize = new FileInfo(WaiteSendFileName).Length;
+                long fileSize = new FileInfo(WaitSendFileName).Length;
                 StartTransmitFile?.Invoke(this, EventArgs.Empty);
-                FileTransProtocol.Start(Path.GetFileName(WaiteSendFileName), fileSize, ReadPackets());
+                FileTransProtocol.Start(Path.GetFileName(WaitSendFileName), fileSize, ReadPackets());
             }
             catch (Exception ex)
             {
@@ -98,7 +98,7 @@ namespace iEdge4
             }
         }
 
-        /// <summary>按 PacketLen 逐包读取 WaiteSendFileName (协议要下一块时才读)</summary>
+        /// <summary>按 PacketLen 逐包读取 WaitSendFileName (协议要下一块时才读)</summary>
         private IEnumerable<PacketEventArgs> ReadPackets()
         {
             while (true)
@@ -140,7 +140,7 @@ namespace iEdge4
             string text = result == XmodemMessageType.Complete ? languageShow.Msg_Status_Send_Complete
                 : result == XmodemMessageType.TimeOut ? languageShow.Msg_Status_Send_Overtime
                 : languageShow.Msg_Status_Send_Stop;
-            ShowReport(string.Format("{0} {1} ({2} bytes, {3:0.0} s)", text, Path.GetFileName(WaiteSendFileName), BufSend, (DateTime.Now - startTime).TotalSeconds));
+            ShowReport(string.Format("{0} {1} ({2} bytes, {3:0.0} s)", text, Path.GetFileName(WaitSendFileName), BufSend, (DateTime.Now - startTime).TotalSeconds));
             EndTransmitFile?.Invoke(this, EventArgs.Empty);
         }
 
@@ -165,7 +165,7 @@ namespace iEdge4
         private void frmFileSend_StartTransmitFile(object sender, EventArgs e)
         {
             this.Dispatcher.BeginInvoke(new Action(new SendButtonUpdater { owner = this, IsEnable = true }.Update));
-            ShowReport(languageShow.Msg_Status_Send_Start + " " + WaiteSendFileName);
+            ShowReport(languageShow.Msg_Status_Send_Start + " " + WaitSendFileName);
             SetSendEnable(true);
         }
 

@@ -231,7 +231,7 @@ namespace iEdge4
 
 
             // Texts that depend on the current state are refreshed after the fixed captions.
-            UpdatalabText();
+            UpdateStatusText();
         }
 
 
@@ -307,8 +307,8 @@ namespace iEdge4
             }
 
             //清空反向数据
-            m_hashReprotTypeToReportDes = null;
-            m_hashReprotDesToReportType = null;
+            m_hashReportTypeToReportDes = null;
+            m_hashReportDesToReportType = null;
 
         }
 
@@ -411,7 +411,7 @@ namespace iEdge4
             if (ofg.ShowDialog() == true)
             {
                 txtFile.Text = ofg.FileName;
-                WaiteSendFileName = txtFile.Text;
+                WaitSendFileName = txtFile.Text;
             }
 
         }
@@ -538,7 +538,7 @@ namespace iEdge4
                     FileHelper.DeleteDir(cachePath, true);
                     // The download must finish before the report and sensor lists are rebuilt from
                     // it.
-                    dowloadConfig();
+                    downloadConfig();
 
                     initReportType();
                     initSensorType();
@@ -708,7 +708,7 @@ namespace iEdge4
                     // This command goes out on the UI thread first. The timed reset sequence then
                     // runs on a background thread so the window stays responsive during the
                     // sleeps.
-                    sent(Constant.CMD_NO_NEED_CONFIRM);
+                    send(Constant.CMD_NO_NEED_CONFIRM);
                     ThreadStart tsC = delegate ()
                     {
                         //1:重新设置为默认
@@ -720,19 +720,19 @@ namespace iEdge4
                         // command again and then reads the configuration back. That gives about
                         // 5.4 s of sleeps before the read starts.
                         Thread.Sleep(iSleepC);
-                        sent(Constant.CMD_RESET_DEFAULT);
+                        send(Constant.CMD_RESET_DEFAULT);
                         Thread.Sleep(10);
                         TextBoxReceiveAppend(languageShow.TipAfterResetDefault);
                         Thread.Sleep(iSleepC);
-                        sent(Constant.CMD_RESTART);
+                        send(Constant.CMD_RESTART);
                         Thread.Sleep(5*1000);
                         // The device has just restarted, so the no-confirm command is sent again
                         // before the automatic read.
-                        sent(Constant.CMD_NO_NEED_CONFIRM);
+                        send(Constant.CMD_NO_NEED_CONFIRM);
                         
-                        // The read-back waits m_iSleepAfterResetDefaut inside _autoGetCfg, so the
+                        // The read-back waits m_iSleepAfterResetDefault inside _autoGetCfg, so the
                         // device has time to come up after the restart.
-                        _autoGetCfg(m_iSleepAfterResetDefaut);
+                        _autoGetCfg(m_iSleepAfterResetDefault);
                     };
                     Thread sendCmdReSetDefault = new Thread(tsC);
                     sendCmdReSetDefault.IsBackground = true;
@@ -765,12 +765,12 @@ namespace iEdge4
                 }
                 // The no-confirm command is sent before the save command. The 500 ms waits on the
                 // worker thread space the two commands apart.
-                sent(Constant.CMD_NO_NEED_CONFIRM);
+                send(Constant.CMD_NO_NEED_CONFIRM);
 
                 ThreadStart tsA = delegate()
                 {
                     Thread.Sleep(500);
-                    sent(Constant.CMD_SAVE_AS_DEFAULT);
+                    send(Constant.CMD_SAVE_AS_DEFAULT);
                     Thread.Sleep(500);
                     TextBoxReceiveAppend(languageShow.TipAfterSaveAsDefault);
                     // Clearing the flag here lets a later F1 press run again after a Ctrl+Alt+F1

@@ -191,10 +191,10 @@ namespace iEdge4
         /// </summary>
         private void _autoGetCfg(int iSleepTime)
         {
-            var saveScreenThread = new Thread(new ReloadConfigTask { owner = this, iSleepTime = iSleepTime }.Run);
-            saveScreenThread.IsBackground = true;
-            saveScreenThread.Name = "_autoGetCfg";
-            saveScreenThread.Start();
+            var autoGetCfgThread = new Thread(new ReloadConfigTask { owner = this, iSleepTime = iSleepTime }.Run);
+            autoGetCfgThread.IsBackground = true;
+            autoGetCfgThread.Name = "_autoGetCfg";
+            autoGetCfgThread.Start();
         }
 
         #endregion
@@ -263,12 +263,12 @@ namespace iEdge4
                     return;
                 }
 
-                List<iEdge4._0.ReportType> list2 = reportTypeList.Where(new ReportTypeMatcher { strVal = strVal }.Matches).ToList();
+                List<iEdge4._0.ReportType> matched = reportTypeList.Where(new ReportTypeMatcher { strVal = strVal }.Matches).ToList();
 
-                if (list2 != null && list2.Count > 0)
+                if (matched != null && matched.Count > 0)
                 {
                     // When several report types share an ID, only the first is used.
-                    ReportType reportType = list2[0];
+                    ReportType reportType = matched[0];
                     if (reportType != null && reportType.DefaultCfg != null)
                     {
                         txtMQTTURL.Text = reportType.DefaultCfg.URL;
@@ -701,7 +701,7 @@ namespace iEdge4
             }
         }
         // 显示读取的配置信息
-        private void _paintContol()
+        private void _paintControl()
         {
             try
             {
@@ -826,7 +826,7 @@ namespace iEdge4
             }
         }
 
-        // 界面转换为 set 命令行，_convertCfg + _paintContol 的逆过程
+        // 界面转换为 set 命令行，_convertCfg + _paintControl 的逆过程
         /// <summary>
         /// Gives the form as lines "set &lt;Key&gt; &lt;Value&gt;\r", keys as the unit prints them (the
         /// Config property names, Cycle_0 as Cycle[0]) and each line ending in \r like the unit's
@@ -903,7 +903,7 @@ namespace iEdge4
                 }
                 if (bOnlyChanged && this.config != null)
                 {
-                    // Compared as _paintContol reads the property; a missing value counts as "".
+                    // Compared as _paintControl reads the property; a missing value counts as "".
                     string strOld = this.config.GetType().GetProperty(item.Key).GetValue(this.config, null) as string;
                     if (item.Key.StartsWith("LoRaAck") || item.Key.Equals("LoRaNBTrans"))
                     {
@@ -922,7 +922,7 @@ namespace iEdge4
         }
 
         // 写入的配置另存一份到 data 目录，以 EUI 命名
-        private void seveCfgToFolder(string strEui, string strVal)
+        private void saveCfgToFolder(string strEui, string strVal)
         {
             // Like the screenshots, an empty EUI gives no copy.
             if (strEui == null || strEui.Length == 0)
@@ -978,7 +978,7 @@ namespace iEdge4
                     if (this.config != null)
                     {
                         _clearControl();
-                        _paintContol();
+                        _paintControl();
                     }
                     else if (strText.Length > 0)
                     {

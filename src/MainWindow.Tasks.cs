@@ -26,7 +26,7 @@ namespace iEdge4
         private static bool bLoadLocalhost = true;
         private static bool bLoadCfg = true;
         private static bool bIsChinese = true;
-        private static int m_iSleepAfterResetDefaut = 5000;
+        private static int m_iSleepAfterResetDefault = 5000;
         private static bool isShowMaxIcon = true;
         private static Hashtable m_drivers_hash = null;
         private static Hashtable m_hashSensorTypeToFolderId = null;
@@ -155,7 +155,7 @@ namespace iEdge4
                 // collected as configuration.
                 bLoadCfg = true;
                 owner._clearControl();
-                owner.sent(Constant.CMD_READ_CONFIG);
+                owner.send(Constant.CMD_READ_CONFIG);
             }
         }
 
@@ -174,13 +174,13 @@ namespace iEdge4
             public void Run()
             {
                 Thread.Sleep(iSleepTime);
-                owner.sent(Constant.CMD_NO_NEED_CONFIRM);
+                owner.send(Constant.CMD_NO_NEED_CONFIRM);
                 Thread.Sleep(500);
-                owner.sent(Constant.CMD_RESTART);
+                owner.send(Constant.CMD_RESTART);
                 if (isGotoSafeMode)
                 {
                     Thread.Sleep(100);
-                    owner.sent(Constant.CMD_SAFE_MODE);
+                    owner.send(Constant.CMD_SAFE_MODE);
                 }
                 if (exeOther != null)
                 {
@@ -188,7 +188,7 @@ namespace iEdge4
                     exeOther();
                 }
                 Thread.Sleep(5000);
-                owner.sent(Constant.CMD_NO_NEED_CONFIRM);
+                owner.send(Constant.CMD_NO_NEED_CONFIRM);
             }
         }
 
@@ -422,7 +422,7 @@ namespace iEdge4
                 // + 1000 + 2000 = 6000 ms before safe mode is sent.
                 allSleepTime += lastSleepTime + 2000;
                 Thread.Sleep(allSleepTime);
-                owner.sent(Constant.CMD_SAFE_MODE);
+                owner.send(Constant.CMD_SAFE_MODE);
                 owner.Dispatcher.Invoke(new Action(ShowMissingDrivers), new object[0]);
             }
 
@@ -441,14 +441,14 @@ namespace iEdge4
         {
             public SafeModeTask safeModeTask;
             public string strDriverName;
-            public int iSleepTwo;
+            public int iSleepTime;
 
             public void Run()
             {
-                Thread.Sleep(iSleepTwo);
+                Thread.Sleep(iSleepTime);
                 MainWindow owner = safeModeTask.owner;
                 // The driver path must be set before sendFile, which reads it.
-                owner.WaiteSendFileName = Global.DriverDownloadDriverPath + strDriverName;
+                owner.WaitSendFileName = Global.DriverDownloadDriverPath + strDriverName;
                 owner.sendFile();
                 owner.Dispatcher.Invoke(new Action(ShowSending), new object[0]);
             }
@@ -465,7 +465,7 @@ namespace iEdge4
             public List<Sensor> list;
             public List<string> hasDriver;
             public MainWindow owner;
-            public StringBuilder sbErroDriver;
+            public StringBuilder sbErrorDriver;
 
             public void Run()
             {
@@ -512,7 +512,7 @@ namespace iEdge4
                             // error message and are not queued.
                             if (!FileHelper.Exists(driverPath))
                             {
-                                sbErroDriver.Append(driverName + " ");
+                                sbErrorDriver.Append(driverName + " ");
                             }
                             else if (!hasDriver.Contains(driverName))
                             {
@@ -552,7 +552,7 @@ namespace iEdge4
             {
                 Thread.Sleep(lTime);
                 Trace.WriteLine("xupg .............");
-                owner.sent("xupg");
+                owner.send("xupg");
             }
         }
 
@@ -599,7 +599,7 @@ namespace iEdge4
             /// </summary>
             public void Run()
             {
-                using (FileStream fs = new FileStream(owner.WaiteSendFileName, FileMode.Open, FileAccess.Read))
+                using (FileStream fs = new FileStream(owner.WaitSendFileName, FileMode.Open, FileAccess.Read))
                 using (BinaryReader reader = new BinaryReader(fs))
                 {
                     if (filePos < fs.Length)
@@ -650,7 +650,7 @@ namespace iEdge4
             {
                 try
                 {
-                    using (FileStream fs = new FileStream(owner.WaiteSendFileName, FileMode.Open, FileAccess.Read))
+                    using (FileStream fs = new FileStream(owner.WaitSendFileName, FileMode.Open, FileAccess.Read))
                     using (StreamReader reader = new StreamReader(fs, Encoding.Default))
                     {
                         if (owner.fileIndex < fs.Length)

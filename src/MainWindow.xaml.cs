@@ -46,11 +46,11 @@ namespace iEdge4
         private bool HyperTerminalMode = false;
         private SendModeType sendModeType = SendModeType.Normal;
         private string strCFG = "";
-        private string WaiteSendFileName = Global.ConfigFileName;
+        private string WaitSendFileName = Global.ConfigFileName;
 
         private static List<SensorType> m_sensorTypeDataList;
-        private static Hashtable m_hashReprotTypeToReportDes;
-        private static Hashtable m_hashReprotDesToReportType;
+        private static Hashtable m_hashReportTypeToReportDes;
+        private static Hashtable m_hashReportDesToReportType;
 
         private Thread dataStreamDisplayThread;
         public SerialPort serialPort;
@@ -67,7 +67,7 @@ namespace iEdge4
         private DateTime startTime;
 		
 		// Ymodem Packet
-        private FileTransmit.IFileTramsmit FileTransProtocol = null;
+        private FileTransmit.IFileTransmit FileTransProtocol = null;
         private byte[] PacketBuff;
 
 		//ymodem 文件发送控制:
@@ -104,9 +104,9 @@ namespace iEdge4
                 if (isConnection(false))
                 {
 
-					dowloadConfig();
+					downloadConfig();
 
-					dowloadDriver();
+					downloadDriver();
 				}
 
 				initSensorType();
@@ -200,7 +200,7 @@ namespace iEdge4
 			Assembly asm = System.Reflection.Assembly.GetEntryAssembly();
 			// The resource lookup uses the entry assembly, so the resources must be in the
 			// executable that started the process.
-			ResourceManager rm = new System.Resources.ResourceManager(Global.Resouce, asm);
+			ResourceManager rm = new System.Resources.ResourceManager(Global.Resource, asm);
 			string json = rm.GetString(strFileName);
 			return json;
 		}

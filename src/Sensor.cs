@@ -9,7 +9,7 @@ namespace iEdge4._0
     public class Sensor
     {
         private string id;
-        private string code;//传感器类型编码
+        private string type;//传感器类型编码
         private string name;//英文名称
         private string cnName;//中文名称
         private string driverName;//驱动文件名称
@@ -26,10 +26,10 @@ namespace iEdge4._0
         /// <summary>
         /// CnName is not set here and stays null until assigned separately.
         /// </summary>
-        public Sensor(string id, string code, string name, string driverName, int sleepTime)
+        public Sensor(string id, string type, string name, string driverName, int sleepTime)
         {
             this.id = id;
-            this.code = code;
+            this.type = type;
             this.name = name;
             this.driverName = driverName;
             this.sleepTime = sleepTime;
@@ -49,8 +49,8 @@ namespace iEdge4._0
 
         public string Type
         {
-            get { return code; }
-            set { code = value; }
+            get { return type; }
+            set { type = value; }
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace iEdge4.Tests
     /// </summary>
     public class ResourcesTests
     {
-        private static readonly ResourceManager Rm = new ResourceManager(Global.Resouce, typeof(LanguageShow).Assembly);
+        private static readonly ResourceManager Rm = new ResourceManager(Global.Resource, typeof(LanguageShow).Assembly);
 
         /// <summary>getDriversHash adds these with Hashtable.Add after the sensor drivers.</summary>
         private static readonly string[] FixedDrivers =
@@ -34,7 +34,7 @@ namespace iEdge4.Tests
                 {
                     Assert.False(string.IsNullOrEmpty((string)p.GetValue(show)), name + "." + p.Name);
                 }
-                // Button_Click_2 opens on these captions, _openSerial/_closeSerial set them.
+                // btnOpen_Click opens on these captions, _openSerial/_closeSerial set them.
                 Assert.Equal(chinese ? Constant.NAME_OPEN_SERIAL : "Open", show.btnOpen);
                 Assert.Equal(chinese ? Constant.NAME_CLOSE_SERIAL : "Close", show.btnClose);
                 // SendButtonUpdater compares the send button's caption with these.

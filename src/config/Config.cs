@@ -28,7 +28,7 @@ namespace iEdge4.config
         private string _loractrl;
         private string _loraacklmt;
         private string _loraackdly;
-        private string _lorantrans;
+        private string _loranbtrans;
         private string _lora_tx;
         private string _lora_rx;
         private string _lora_flags;
@@ -301,14 +301,10 @@ namespace iEdge4.config
             set => _loraackdly = value;
         }
 
-        /// <summary>
-        /// The property name and its backing field are spelled differently; the property name is
-        /// the one that appears in serialized data.
-        /// </summary>
         public string LoRaNBTrans
         {
-            get => _lorantrans;
-            set => _lorantrans = value;
+            get => _loranbtrans;
+            set => _loranbtrans = value;
         }
 
         public string LoRaTX

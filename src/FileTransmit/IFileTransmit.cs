@@ -5,7 +5,7 @@ namespace iEdge4.FileTransmit
     /// <summary>
     /// 文件发送协议: Start 后在自己的线程上运行, 串口收到的字节经 ReceivedFromUart 交给它。
     /// </summary>
-    public interface IFileTramsmit
+    public interface IFileTransmit
     {
         /// <summary>
         /// 接收方启动前的延时 (ms, 即 "xupg" 发出前的等待): 等接收方第一个 'C' 的时间在通常的
