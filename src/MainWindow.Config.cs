@@ -140,7 +140,7 @@ namespace iEdge4
                     s = "0" + s;
                 byte[] buffer = new byte[s.Length / 2];
                 for (int i = 0; i < s.Length; i += 2)
-                    buffer[i / 2] = (byte)Convert.ToByte(s.Substring(i, 2), 16);
+                    buffer[i / 2] = Convert.ToByte(s.Substring(i, 2), 16);
                 return buffer;
             }
             return null;
@@ -441,7 +441,7 @@ namespace iEdge4
             var text = btnOpen.Content.ToString();
                     // The current action is decided from the button caption, so the caption must
                     // stay exactly one of these two strings.
-                    if (text.Equals("打开串口") || text.Equals("Open"))
+                    if (text.Equals(Constant.NAME_OPEN_SERIAL) || text.Equals("Open"))
                     {
                         _openSerial();
                     }
@@ -517,7 +517,7 @@ namespace iEdge4
                     sp.serialPort = serialPort;
                 }
                 Trace.WriteLine(serialPort.PortName);
-                sp.ReceiveTimeOut = Convert.ToInt32("10");
+                sp.ReceiveTimeOut = 10;
                 sp.Start();
                 #endregion
                 #region serialport事件
@@ -558,7 +558,7 @@ namespace iEdge4
                     {
                         this.bOpen = true;
 
-                        btnOpen.Content = (bIsChinese) ? "关闭串口" : "Close";
+                        btnOpen.Content = (bIsChinese) ? Constant.NAME_CLOSE_SERIAL : "Close";
                         comboPort.IsEnabled = false;
                         UpdateStatusText();
                     }
@@ -566,7 +566,7 @@ namespace iEdge4
                     {
 
                         this.bOpen = false;
-                        btnOpen.Content = (bIsChinese) ? "打开串口" : "Open";
+                        btnOpen.Content = (bIsChinese) ? Constant.NAME_OPEN_SERIAL : "Open";
                         comboPort.IsEnabled = true;
                         UpdateStatusText();
                         SetSendEnable(false);
@@ -651,7 +651,7 @@ namespace iEdge4
                         sp.serialPort = serialPort;
                     }
                     Trace.WriteLine(serialPort.PortName);
-                    sp.ReceiveTimeOut = Convert.ToInt32("10");
+                    sp.ReceiveTimeOut = 10;
                     sp.Start();
                     this.Dispatcher.Invoke(new Action(delegate
                     {
@@ -682,14 +682,14 @@ namespace iEdge4
                     {
                         this.bOpen = true;
 
-                        btnOpen.Content = (bIsChinese) ? "关闭串口" : "Close";
+                        btnOpen.Content = (bIsChinese) ? Constant.NAME_CLOSE_SERIAL : "Close";
                         comboPort.IsEnabled = false;
                         UpdateStatusText();
                     }
                     else
                     {
                         this.bOpen = false;
-                        btnOpen.Content = (bIsChinese) ? "打开串口" : "Open";
+                        btnOpen.Content = (bIsChinese) ? Constant.NAME_OPEN_SERIAL : "Open";
                         comboPort.IsEnabled = true;
                         UpdateStatusText();
                         SetSendEnable(false);
@@ -746,14 +746,14 @@ namespace iEdge4
                     {
                         this.bOpen = true;
 
-                        btnOpen.Content = (bIsChinese) ? "关闭串口" : "Close";
+                        btnOpen.Content = (bIsChinese) ? Constant.NAME_CLOSE_SERIAL : "Close";
                         comboPort.IsEnabled = false;
                         UpdateStatusText();
                     }
                     else
                     {
                         this.bOpen = false;
-                        btnOpen.Content = (bIsChinese) ? "打开串口" : "Open";
+                        btnOpen.Content = (bIsChinese) ? Constant.NAME_OPEN_SERIAL : "Open";
                         comboPort.IsEnabled = true;
                         UpdateStatusText();
                         SetSendEnable(false);
@@ -774,13 +774,10 @@ namespace iEdge4
 
         private void UpdateStatusText()
         {
-            string strValue;
             if (serialPort != null && serialPort.IsOpen)//打开串口
             {
                 // Stop bits are cast to float, so StopBits.One prints as 1.
-                strValue = languageShow.Msg_Status_Open + string.Format("({0},{1},{2},{3},{4})", serialPort.PortName, serialPort.BaudRate, serialPort.Parity, serialPort.DataBits, (float)serialPort.StopBits);
-                txtStatus_Des.Text = strValue;
-
+                txtStatus_Des.Text = languageShow.Msg_Status_Open + string.Format("({0},{1},{2},{3},{4})", serialPort.PortName, serialPort.BaudRate, serialPort.Parity, serialPort.DataBits, (float)serialPort.StopBits);
             }
             else
             {
@@ -852,11 +849,11 @@ namespace iEdge4
                 //处理新数据
                 if (type == SerialStreamType.Receive)
                 {
-                    TextBoxReceiveAppend(ReceiveColor, text.ToString());
+                    TextBoxReceiveAppend(ReceiveColor, text);
                 }
                 else if (type == SerialStreamType.Send)
                 {
-                    TextBoxReceiveAppend(SendColor, text.ToString());
+                    TextBoxReceiveAppend(SendColor, text);
                 }
             }
         }
@@ -973,8 +970,7 @@ namespace iEdge4
         //接受串口通知类1
         public void ReceSerialPortByte(byte[] bufIn)
         {
-            var buf = bufIn;
-            Trace.WriteLine(buf);
+            Trace.WriteLine(bufIn);
         }
 
         //接受串口通知类2
@@ -1110,10 +1106,6 @@ namespace iEdge4
             if (chkSendThenClear.IsChecked == true)
             {
                 txtCmd.Clear();
-            }
-            else
-            {
-
             }
         }
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Markup;
 using System.Windows.Threading;
 using iEdge4.config;
 using System.Windows.Media;
@@ -29,7 +28,7 @@ namespace iEdge4
     /// <summary>
     /// MainWindow.xaml 的交互逻辑
     /// </summary>
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
 
 
@@ -605,7 +604,7 @@ namespace iEdge4
                 if (comboSensorDriveType == null) return;
                 // The selected driver type is read as its ID string. This is compared with
                 // SensorType.ID below and with "0" and "11" further down.
-                string type = ((SensorType)comboSensorDriveType.SelectedItem).ID.ToString();
+                string type = ((SensorType)comboSensorDriveType.SelectedItem).ID;
 
                 if (m_sensorTypeDataList != null)
                 {
@@ -685,10 +684,6 @@ namespace iEdge4
             {
                 _setDefault();
             }
-            else
-            {
-
-            }
         }
 
 
@@ -744,10 +739,6 @@ namespace iEdge4
                     Trace.WriteLine(ex.Message);
 
                 }
-
-            }
-            else
-            {
 
             }
         }
@@ -906,10 +897,6 @@ namespace iEdge4
             if (e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Control) && Keyboard.IsKeyDown(Key.S))
             {
                 btnWriteCfg_Click(null, null);
-            }
-            else if (e.Key == Key.Escape)
-            {
-
             }
 
         }

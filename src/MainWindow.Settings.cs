@@ -67,7 +67,7 @@ namespace iEdge4
                     else
                     {
                         ComboBox comboSensor = FindName("comboSensor" + j) as ComboBox;
-                        String strItemVal = ((Sensor)comboSensor.SelectedItem).Type.ToString();
+                        String strItemVal = ((Sensor)comboSensor.SelectedItem).Type;
                         // Slots whose sensor type is "0x0" get no screenshot. They also do not
                         // advance the delay, so the remaining shots stay 2000 ms apart.
                         if (strItemVal.Equals("0x0"))
@@ -116,20 +116,13 @@ namespace iEdge4
         /// <summary> 获取指定坐标的位图</summary>
         public BitmapSource GetBitmapSource(int x, int y, int width, int height)
         {
-            // Both scale factors are 1, so the given coordinates are used as screen pixels without
-            // any DPI scaling.
-            double dpiXX = 1, dpiYY = 1;
-            int nWidth = (int)(width * dpiXX);
-            int nHeight = (int)(height * dpiYY);
-            int px = (int)(x * dpiXX);
-            int py = (int)(y * dpiYY);
-
-            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(nWidth, nHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            // The given coordinates are used as screen pixels without any DPI scaling.
+            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
             {
                 // This copies whatever is on screen in that rectangle. Any window lying over this
                 // one appears in the image.
-                g.CopyFromScreen(px, py, 0, 0, bmp.Size);
+                g.CopyFromScreen(x, y, 0, 0, bmp.Size);
                 // The BitmapSource holds its own copy, so the GDI bitmap is released at once.
                 IntPtr hBitmap = bmp.GetHbitmap();
                 try
@@ -399,7 +392,7 @@ namespace iEdge4
             for (int i = 1; i <= 8; i++)
             {
                 ComboBox comboSensor = FindName("comboSensor" + i) as ComboBox;
-                string type = ((Sensor)comboSensor.SelectedItem).Type.ToString();
+                string type = ((Sensor)comboSensor.SelectedItem).Type;
                 string id = ((Sensor)comboSensor.SelectedItem).ID.ToString();
                 if (type.Equals("0x0"))
                 {
@@ -425,8 +418,7 @@ namespace iEdge4
                     // bIsChinese is set.
                     str += string.Format("{0}{1} ", bIsChinese ? "传感器" : "sensor", hasTimeTasks[i]);
                 }
-                string strErr2 = string.Format(languageShow.Msg_Content_BachSet_Cycle, str);
-                MessageBox.Show(strErr2, languageShow.Msg_Title_Tip);
+                MessageBox.Show(string.Format(languageShow.Msg_Content_BachSet_Cycle, str), languageShow.Msg_Title_Tip);
             }
             else
             {
@@ -519,7 +511,7 @@ namespace iEdge4
             if (isShowMaxIcon)
             {
                 panelLeft.Width = 0;
-                panelRight.Width = 1010;
+                panelRight.Width = iAllWidth;
                 scrollView.Width = 980;
                 txtCmd.Width = 980;
                 isShowMaxIcon = false;
@@ -527,10 +519,10 @@ namespace iEdge4
             }
             else
             {
-                panelLeft.Width = 510;
+                panelLeft.Width = iAddConsoleWidth;
                 panelRight.Width = 500;
-                scrollView.Width = 470;
-                txtCmd.Width = 470;
+                scrollView.Width = iOldConsoleWidth;
+                txtCmd.Width = iOldConsoleWidth;
                 isShowMaxIcon = true;
                 strRes = Global.Image_BtnMax;
             }

@@ -91,7 +91,7 @@ namespace iEdge4
                 Thread.Sleep(iSleepTime);
                 // Invoke is synchronous, so the tab is selected before the screenshot thread
                 // starts.
-                owner.Dispatcher.Invoke(new Action(SelectTab), new object[0]);
+                owner.Dispatcher.Invoke(new Action(SelectTab));
                 owner.startThreadSaveScreenShot(i, fileName);
             }
 
@@ -124,7 +124,7 @@ namespace iEdge4
             {
                 // Waits 100 ms on the worker thread before capturing on the UI thread.
                 Thread.Sleep(100);
-                owner.Dispatcher.Invoke(new Action(Capture), new object[0]);
+                owner.Dispatcher.Invoke(new Action(Capture));
             }
 
             public void Capture()
@@ -146,7 +146,7 @@ namespace iEdge4
             public void Run()
             {
                 Thread.Sleep(iSleepTime);
-                owner.Dispatcher.Invoke(new Action(Reload), new object[0]);
+                owner.Dispatcher.Invoke(new Action(Reload));
             }
 
             private void Reload()
@@ -382,7 +382,7 @@ namespace iEdge4
                 // Only "cfgr" switches reception to line mode; "xupg" and all other commands use
                 // byte mode.
                 ArrayList lineModeCmds = new ArrayList();
-                lineModeCmds.Add("cfgr");
+                lineModeCmds.Add(Constant.CMD_READ_CONFIG);
                 if (strCmd.ToLower() == "xupg")
                 {
                     owner.changeReceiveModeToReadByByte();
@@ -397,7 +397,7 @@ namespace iEdge4
                 }
                 // The command is terminated with CR LF and queued to go 100 ms after the previous
                 // send.
-                CSendParam param = new CSendParam(SendParamFormat.ASCII, SendParamMode.SendAfterLastSend, 100, strCmd + "\r\n");
+                CSendParam param = new CSendParam(SendParamFormat.ASCII, SendParamMode.SendAfterLastSend, 100, strCmd + Constant.ENTER);
                 list.Add(param);
                 owner.updateSendState();
                 // Commands starting with "set" show a tip, except the reset-default command.
@@ -423,7 +423,7 @@ namespace iEdge4
                 allSleepTime += lastSleepTime + 2000;
                 Thread.Sleep(allSleepTime);
                 owner.send(Constant.CMD_SAFE_MODE);
-                owner.Dispatcher.Invoke(new Action(ShowMissingDrivers), new object[0]);
+                owner.Dispatcher.Invoke(new Action(ShowMissingDrivers));
             }
 
             public void ShowMissingDrivers()
@@ -450,7 +450,7 @@ namespace iEdge4
                 // The driver path must be set before sendFile, which reads it.
                 owner.WaitSendFileName = Global.DriverDownloadDriverPath + strDriverName;
                 owner.sendFile();
-                owner.Dispatcher.Invoke(new Action(ShowSending), new object[0]);
+                owner.Dispatcher.Invoke(new Action(ShowSending));
             }
 
             public void ShowSending()

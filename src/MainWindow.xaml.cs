@@ -75,7 +75,7 @@ namespace iEdge4
 		//文件协议类型
 		private FileTransmitMode _FileTransMode = FileTransmitMode.ASCII;
         private bool IsShowDataStreamInFileMode = false;
-        private int PacketLen = (1024);
+        private int PacketLen = XModem.PacketLen;
 		//文件列表的索引, 准备传送的文件为索引指定.
 		private int fileIndex=0;
         private int packetNo=0;
@@ -123,12 +123,12 @@ namespace iEdge4
 			// Leaves 80 units of height below the top panel.
 			panelTop.Height = e.NewSize.Height - 80;
 			panelTop.Width = e.NewSize.Width;
-			panelRight.Width = e.NewSize.Width - 510;
+			panelRight.Width = e.NewSize.Width - iAddConsoleWidth;
 			// Each width subtracts the fixed 510 left-hand area, plus 30 more for the scroll view
 			// and command box. For example, a 1010-wide window leaves 500 for panelRight and 470
 			// for scrollView and txtCmd. A window narrower than 540 gives a negative width.
-			scrollView.Width = e.NewSize.Width - 510 - 30;
-			txtCmd.Width = e.NewSize.Width - 510 - 30;
+			scrollView.Width = e.NewSize.Width - iAddConsoleWidth - 30;
+			txtCmd.Width = e.NewSize.Width - iAddConsoleWidth - 30;
 		}
 
 		//中英文语言转换
@@ -201,8 +201,7 @@ namespace iEdge4
 			// The resource lookup uses the entry assembly, so the resources must be in the
 			// executable that started the process.
 			ResourceManager rm = new System.Resources.ResourceManager(Global.Resource, asm);
-			string json = rm.GetString(strFileName);
-			return json;
+			return rm.GetString(strFileName);
 		}
 	}
 }
