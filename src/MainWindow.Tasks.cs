@@ -268,7 +268,7 @@ namespace iEdge4
                     }
                     // Outside file mode the text is always kept; in file mode it is kept only when
                     // the data stream display is enabled.
-                    if (owner.sendModeType != SendModeType.File || (owner.sendModeType == SendModeType.File && owner.IsShowDataStreamInFileMode))
+                    if (owner.sendModeType != SendModeType.File || owner.IsShowDataStreamInFileMode)
                     {
                         msg = sbMsg.ToString();
                     }
